@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SlotCube : MonoBehaviour
+{
+	private void OnTriggerEnter(Collider other)
+	{
+		if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal && GameHelper.Init.CloneEquals("Coin", other.name)
+			|| PlayRecord.CurrentMode == (int)GameHelper.CoinType.Egypt && GameHelper.Init.CloneEquals("EgyptCoin", other.name))
+		{
+			if (GameDataManager.gameData.GetSlotCount < 10)
+			{
+				GameDataManager.gameData.GetSlotCount++;
+			}
+			GameDataManager.gameData.SlotCountChange = true;
+		}
+	}
+}
