@@ -33,4 +33,13 @@ public class ChooseScene : MonoBehaviour
 			}
 		}
 	}
+
+	/// <summary>
+	/// The board buttons: 0 enters the classic board, 1 the Egypt board (shown only once unlocked).
+	/// </summary>
+	public void OnClick(int index)
+	{
+		PlayRecord.CurrentMode = index == 0 ? MODE.CLASSIC : MODE.EGYPT;
+		Application.LoadLevel(index == 0 ? "MainGame" : "EgyptGame");
+	}
 }

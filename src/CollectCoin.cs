@@ -72,7 +72,7 @@ public class CollectCoin : MonoBehaviour
 
             // The coin task counts down only while today's mission is not yet done; reaching zero
             // or below completes it.
-            if (GameDataManager.gameData.TaskType == TaskType.coins && !PlayRecord.Current.getTodayMossion() )
+            if (GameDataManager.gameData.TaskType == TaskType.coin20 && !PlayRecord.Current.getTodayMossion() )
             {
                 GameDataManager.gameData.coinTaskCounter -= 1;
                 if (GameDataManager.gameData.coinTaskCounter <= 0)

@@ -27,8 +27,8 @@ public enum ScaleType
 public enum SizeType
 {
     None, 
-    Wide_Screen,
-    Common_Screen
+    CalcWidth,
+    CalcHeight
 }
 public class Config
 {

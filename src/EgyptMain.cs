@@ -1404,7 +1404,7 @@ public class EgyptMain : MonoBehaviour
         SendMessage(methodName, vector);
     }
 
-    void CreatFavByStuff(Stuff stuff)
+    void ResetCoin(Stuff stuff)
     {
         GameObject p = Resources.Load<GameObject>("Prefabs/" + stuff.name.Replace("(Clone)", string.Empty));
         var GoldCoin = (GameObject)Instantiate(p, stuff.position, stuff.rotation);
@@ -1689,7 +1689,7 @@ public class EgyptMain : MonoBehaviour
                 if (random_num < Percent)
                 {
                     print("运气不错");
-                    CreatFav(_name);
+                    CreatFav(_name.Substring(1));
                 }
             }
         }

@@ -1163,7 +1163,7 @@ public class RefreshCoin : MonoBehaviour
     }
     #endregion
     #region//CreatFav
-    private void CreatFavByStuff(Stuff stuff)
+    private void ResetCoin(Stuff stuff)
     {
         GameObject _pre = Resources.Load<GameObject>("Prefabs/" + stuff.name.Replace("(Clone)", string.Empty));
         GameObject _creat = (GameObject)Instantiate(_pre, stuff.position, stuff.rotation);

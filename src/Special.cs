@@ -393,14 +393,14 @@ public class Special {
             }
         }
     }
+}
 
-    public enum TaskType {
-        coin20,
-        exp20,
-        wall,
-        shock,
-        prize,
-        slot,
-        NULL = 10,
-    }
+public enum TaskType {
+    coin20,
+    exp20,
+    wall,
+    shock,
+    prize,
+    slot,
+    NULL = 10,
 }
