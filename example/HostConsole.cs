@@ -32,7 +32,7 @@ public class HostConsole
         Scenes.Register();
         Scenes.Persistent();
         Host.LoadScene("MainMenu");
-        Host.Frame();
+        Step();
     }
 
     public void Run(TextReader input)
@@ -56,6 +56,10 @@ public class HostConsole
         {
             Run(words);
         }
+        catch (ArgumentException e)
+        {
+            output.WriteLine("error: " + e.Message);
+        }
         catch (Exception e)
         {
             output.WriteLine("ERROR: " + e);
@@ -68,7 +72,7 @@ public class HostConsole
         {
             case "scene":
                 Host.LoadScene(w[1]);
-                Host.Frame();
+                Step();
                 break;
             case "frames":
                 Host.Frames(int.Parse(w[1]));
@@ -78,33 +82,33 @@ public class HostConsole
                 break;
             case "call":
                 Call(w[1], w[2], w.Length > 3 ? w[3] : null);
-                Host.Frame();
+                Step();
                 break;
             case "mouse":
                 Host.MousePosition = new Vector3(Number(w[1]), Number(w[2]), 0);
                 break;
             case "key":
                 Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
-                Host.Frame();
+                Step();
                 break;
             case "tap":
                 FingerGestures.RaiseFingerUp(new Vector2(Number(w[1]), Number(w[2])), 0.1f);
-                Host.Frame();
+                Step();
                 break;
             case "drag":
                 Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
                 FingerGestures.RaiseFingerDragMove(from, new Vector2(Number(w[1]), 0));
                 FingerGestures.RaiseFingerDragEnd(from + new Vector2(Number(w[1]), 0));
-                Host.Frame();
+                Step();
                 break;
             case "enter":
                 Host.TriggerEnter(Script(w[1]).gameObject, Piece(w[2]).GetComponent<Collider>());
-                Host.Frame();
+                Step();
                 break;
             case "fall":
                 GameObject piece = Piece(w[1]);
                 piece.transform.position = new Vector3(piece.transform.position.x, -61, piece.transform.position.z);
-                Host.Frame();
+                Step();
                 break;
             case "offer":
                 Fyber.OfferWall.Credit(int.Parse(w[1]));
@@ -118,6 +122,20 @@ public class HostConsole
             default:
                 output.WriteLine("unknown command: " + w[0] + " (scene, frames, wait, call, mouse, key, tap, drag, enter, fall, offer, show, data)");
                 break;
+        }
+    }
+
+    /// <summary>
+    /// Runs the frame that follows an input, and when it loaded a scene, the new scene's first
+    /// frame too, so its scripts have started.
+    /// </summary>
+    static void Step()
+    {
+        string level = Application.loadedLevelName;
+        Host.Frame();
+        if (Application.loadedLevelName != level)
+        {
+            Host.Frame();
         }
     }
 

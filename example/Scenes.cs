@@ -49,12 +49,17 @@ public static class Scenes
     {
         new GameObject("Menu").AddComponent<ChooseScene>();
         new GameObject("Option").AddComponent<MainOption>();
-        new GameObject("DailyQuest").AddComponent<Quest>();
+        Panel("DailyQuest", "txt_Target").AddComponent<Quest>();
     }
 
     static void Board(bool egypt)
     {
-        GameObject quest = new GameObject("DailyQuest");
+        // The panels that the board's scripts open, with the texts and marks they show.
+        GameObject quest = Panel("DailyQuest", "txt_Target", "txt_Reward2", "bg_wellcome_first", "bg_wellcome", "ico_done1");
+        Panel("QuestOption", "QuestText", "ico_done");
+        Panel("Broke", "BrokeTime", "lb_offlineCoin");
+        Panel("CDLayer", "CDTime", "Money", "NeedCoin", "CDIcon");
+        Panel("Pause", "btn_sound", "btn_soundoff");
         // The camera looks straight down over the drop zone, one world unit a pixel: the mouse at
         // (240 + x, 400 + z - 35) is over the board point (x, z).
         GameObject camera = Camera3D(new Vector3(0, 100, 35), Quaternion.Euler(90, 0, 0));
@@ -113,6 +118,8 @@ public static class Scenes
     static void FavScene()
     {
         // One world unit a pixel: the camera at a shelf's centre sees it around (240, 400).
+        Panel("Popup", "Button_price", "Button_use", "kind", "kind1", "kind2", "Text_title", "Text_intro", "price", "Text_func", "lb_addchar", "lb_count");
+        Panel("Alterpopup", "AlterMessage");
         GameObject camera = Camera3D(new Vector3(170, 174, -210), Quaternion.identity);
         float[] shelves = { 22, 170, 320 };
         Transform[] targets = new Transform[3];
@@ -203,6 +210,16 @@ public static class Scenes
         GameObject go = new GameObject(name);
         go.transform.position = position;
         return go;
+    }
+
+    static GameObject Panel(string name, params string[] children)
+    {
+        GameObject panel = new GameObject(name);
+        foreach (string child in children)
+        {
+            Child(panel, child);
+        }
+        return panel;
     }
 
     static GameObject Child(GameObject parent, string name)

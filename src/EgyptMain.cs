@@ -1408,6 +1408,8 @@ public class EgyptMain : MonoBehaviour
     {
         GameObject p = Resources.Load<GameObject>("Prefabs/" + stuff.name.Replace("(Clone)", string.Empty));
         var GoldCoin = (GameObject)Instantiate(p, stuff.position, stuff.rotation);
+        // InitCoins restores the board before this script's Start makes the list.
+        if (EgyptCoinList == null) EgyptCoinList = new List<GameObject>();
         EgyptCoinList.Add(GoldCoin);
     }
 

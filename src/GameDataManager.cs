@@ -24,6 +24,14 @@ public class GameDataManager
 
     static GameDataManager()
     {
+        Load();
+    }
+
+    /// <summary>
+    /// Loads the saved game at the start of the program.
+    /// </summary>
+    private static void Load()
+    {
         // A missing save is first written from the default in Resources/AD.
         gameData = new XmlHelper<GameData>().ReadData(FileName);
         Init = new GameDataManager();

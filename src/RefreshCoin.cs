@@ -1167,6 +1167,8 @@ public class RefreshCoin : MonoBehaviour
     {
         GameObject _pre = Resources.Load<GameObject>("Prefabs/" + stuff.name.Replace("(Clone)", string.Empty));
         GameObject _creat = (GameObject)Instantiate(_pre, stuff.position, stuff.rotation);
+        // InitCoins restores the board before this script's Start makes the list.
+        if (CoinList == null) CoinList = new List<GameObject>();
         CoinList.Add(_creat);
     }
     private void CreatFav(string name)
