@@ -84,6 +84,9 @@ public class HostConsole
                 Call(w[1], w[2], w.Length > 3 ? w[3] : null);
                 Step();
                 break;
+            case "screen":
+                Host.SetScreen(int.Parse(w[1]), int.Parse(w[2]));
+                break;
             case "mouse":
                 Host.MousePosition = new Vector3(Number(w[1]), Number(w[2]), 0);
                 break;
@@ -120,7 +123,7 @@ public class HostConsole
                 Data();
                 break;
             default:
-                output.WriteLine("unknown command: " + w[0] + " (scene, frames, wait, call, mouse, key, tap, drag, enter, fall, offer, show, data)");
+                output.WriteLine("unknown command: " + w[0] + " (scene, frames, wait, call, screen, mouse, key, tap, drag, enter, fall, offer, show, data)");
                 break;
         }
     }
@@ -145,19 +148,16 @@ public class HostConsole
     }
 
     /// <summary>
-    /// The first active component of that game script.
+    /// The first active component of that game script, or with "#N" (AchieveItem#6) the one at
+    /// that index.
     /// </summary>
     static MonoBehaviour Script(string name)
     {
-        Type type = typeof(RefreshCoin).Assembly.GetType(name) ?? throw new ArgumentException("no script " + name);
-        foreach (GameObject go in Host.SceneObjects())
-        {
-            if (go.activeInHierarchy && go.GetComponent(type) is MonoBehaviour script && script.enabled)
-            {
-                return script;
-            }
-        }
-        throw new ArgumentException("no active " + name);
+        string[] parts = name.Split('#');
+        Type type = typeof(RefreshCoin).Assembly.GetType(parts[0]) ?? throw new ArgumentException("no script " + parts[0]);
+        return Host.SceneObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent(type) as MonoBehaviour)
+            .Where(script => script != null && script.enabled).Skip(parts.Length > 1 ? int.Parse(parts[1]) : 0).FirstOrDefault()
+            ?? throw new ArgumentException("no active " + name);
     }
 
     /// <summary>
@@ -165,8 +165,10 @@ public class HostConsole
     /// </summary>
     void Call(string script, string method, string arg)
     {
-        MonoBehaviour target = Script(script);
-        MethodInfo info = target.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)
+        // A static class of the game (PlatformHelper) is called without a component.
+        Type type = typeof(RefreshCoin).Assembly.GetType(script);
+        object target = type != null && type.IsAbstract && type.IsSealed ? null : Script(script);
+        MethodInfo info = (target?.GetType() ?? type).GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)
             && (arg == null || m.GetParameters()[0].ParameterType == typeof(int)));
         if (info == null)
         {

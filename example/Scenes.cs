@@ -102,7 +102,7 @@ public static class Scenes
         GameObject slot = Place("SlotMove", new Vector3(0, 0, 45));
         slot.AddComponent<SlotMove>();
         Child(slot, "SlotCube").AddComponent<SlotCube>();
-        Place("Board", new Vector3(0, 0, 20)).AddComponent<BoxCollider>().size = new Vector3(80, 1, 140);
+        Place("Board", new Vector3(0, 0, 0)).AddComponent<BoxCollider>().size = new Vector3(1000, 1, 1000);
         new GameObject("Shop").AddComponent<Shop>();
 
         ADScript ad = new GameObject("btn_video").AddComponent<ADScript>();

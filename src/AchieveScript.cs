@@ -86,6 +86,8 @@ public class AchieveScript : MonoBehaviour
             native.NativeFailed -= OnNativeFailed;
             Time.timeScale = 1;
             BuffManager.Current.runEnable = true;
+            // The board recounts its badge for the bonuses claimed here.
+            GameDataManager.Init.AchieveIndex = -2;
             Destroy(gameObject);
         }
     }

@@ -460,6 +460,8 @@ namespace UnityEngine
                 if (score > bestScore) { bestScore = score; best = end; bestDepth = d; }
             }
             // Nothing of that name in the scene: a blank active placeholder (the missing part of the path).
+            // Only Instantiate makes "(Clone)" objects, so no scene holds one to stand in for.
+            if (path.EndsWith("(Clone)")) return null;
             var t = best?.tr;
             for (int i = bestDepth; i < parts.Length; i++)
             {

@@ -83,4 +83,17 @@ public sealed class Game
     }
 
     public static GameData Data => GameDataManager.gameData;
+
+    public static string SaveFile => Path.Combine(SaveFolder, "GameData.xml");
+
+    /// <summary>
+    /// Changes the saved game on disk, as a later start will read it.
+    /// </summary>
+    public static void EditSave(Action<GameData> edit)
+    {
+        XmlHelper<GameData> xml = new XmlHelper<GameData>();
+        GameData data = xml.DeserializeObject(SaveFile);
+        edit(data);
+        xml.SerializeObject(data, SaveFile);
+    }
 }
