@@ -340,14 +340,16 @@ public class JobTests
     }
 
     [Fact]
-    public void MiniGamePlaysACardForCoinsOrNothing()
+    public void MiniGamePlaysACardForCoins()
     {
         Game game = Game.Start();
         game.Run("scene MiniGame", "call MiniGame OnClick 3", "wait 4", "call MiniGame OnClick 4", "wait 3");
         Assert.Equal(2, Data.MinigameChance);
         Assert.Equal(1, Data.MiniPlaytime);
-        string[] panels = Panels(game.Run("show"));
-        Assert.True(panels.Contains("Win") ? Data.OwnCoins == 62 && Data.MinigameWin == 2 : panels.Contains("Lose") && Data.OwnCoins == 60);
+        // Before four wins in a row the picked card always matches.
+        Assert.Contains("Win", Panels(game.Run("show")));
+        Assert.Equal(62, Data.OwnCoins);
+        Assert.Equal(2, Data.MinigameWin);
         Assert.Contains("-- screen (FavScene)", game.Run("call MiniGame OnClick 2", "show"));
     }
 
