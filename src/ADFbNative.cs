@@ -185,6 +185,10 @@ public class ADFbNative : MonoBehaviour
     private void nativeAdDidFailWithError(string error)
     {
         isLoaded = false;
+        foreach (var show in ShowObjectIfError)
+        {
+            show.gameObject.SetActive(true);
+        }
         if (NativeFailed != null)
         {
             NativeFailed(NativeType.Facebook,error);

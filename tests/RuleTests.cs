@@ -413,6 +413,18 @@ public class RuleTests
     }
 
     [Fact]
+    public void CoinTaskCountsCollectedCoinsDownToItsCompletion()
+    {
+        Game game = ClassicBoard();
+        Data.TaskType = TaskType.coin20;
+        Data.coinTaskCounter = 2;
+        game.Run("enter CollectCoin Coin", "wait 3.1", "enter CollectCoin Coin");
+        Assert.Equal(0, Data.coinTaskCounter);
+        Assert.True(PlayRecord.Current.getTodayMossion());
+        Assert.Equal(72, Data.OwnCoins);
+    }
+
+    [Fact]
     public void FirstPrizeOfAKindShowsItsTipOnce()
     {
         Game game = ClassicBoard();
@@ -573,6 +585,25 @@ public class RuleTests
         game.Run("call RefreshCoin OnClick 20", "call ADFbNativeFull OnClick 0", "frames 2");
         Assert.Equal(2, Data.PlayerGift);
         Assert.Equal(60, Data.OwnCoins);
+    }
+
+    [Fact]
+    public void NativeAdWithoutAPlacementShowsItsFallback()
+    {
+        Game game = Game.Start();
+        GameObject go = new GameObject("native");
+        go.SetActive(false);
+        ADFbNative native = go.AddComponent<ADFbNative>();
+        native.Type = NativeRequestType.Gift;
+        native.HideObjectIfError = new[] { new GameObject("ad").transform };
+        native.ShowObjectIfError = new[] { new GameObject("fallback").transform };
+        string error = null;
+        native.NativeFailed += (type, message) => error = message;
+        go.SetActive(true);
+        game.Run("wait 0.5");
+        Assert.NotNull(error);
+        Assert.True(native.ShowObjectIfError[0].gameObject.activeSelf);
+        Assert.False(native.HideObjectIfError[0].gameObject.activeSelf);
     }
 
     [Fact]
