@@ -84,6 +84,30 @@ public sealed class Game
 
     public static GameData Data => GameDataManager.gameData;
 
+    public static UnityEngine.GameObject Camera => UnityEngine.GameObject.Find("Main Camera");
+
+    /// <summary>
+    /// A first start on the classic board with the welcome panel closed and a task that no test
+    /// action completes.
+    /// </summary>
+    public static Game ClassicBoard()
+    {
+        Game game = Start();
+        Data.TaskType = TaskType.exp20;
+        Data.expTaskCounter = 1000;
+        game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0");
+        return game;
+    }
+
+    /// <summary>
+    /// The open panels of the last `show` in the output.
+    /// </summary>
+    public static string[] Panels(string output)
+    {
+        string line = output.Split('\n').Last(l => l.StartsWith("panels:"));
+        return line.Substring(7).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+    }
+
     public static string SaveFile => Path.Combine(SaveFolder, "GameData.xml");
 
     /// <summary>

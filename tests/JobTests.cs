@@ -12,32 +12,12 @@ public class JobTests
 {
     static GameData Data => Game.Data;
 
-    static string[] Panels(string output)
-    {
-        string line = output.Split('\n').Last(l => l.StartsWith("panels:"));
-        return line.Substring(7).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-    }
-
-    /// <summary>
-    /// The classic board with the welcome panel closed and a task that no test action completes.
-    /// </summary>
-    static Game ClassicBoard()
-    {
-        Game game = Game.Start();
-        Data.TaskType = TaskType.exp20;
-        Data.expTaskCounter = 1000;
-        game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0");
-        return game;
-    }
-
-    static GameObject Camera => GameObject.Find("Main Camera");
-
     [Fact]
     public void MenuShowsTheEgyptLockAndAsksForTheBanner()
     {
         Game game = Game.Start();
         string output = game.Run("frames 15", "show");
-        Assert.Equal(new[] { "Option", "Btn_EgyptLock" }, Panels(output));
+        Assert.Equal(new[] { "Option", "Btn_EgyptLock" }, Game.Panels(output));
         Assert.Contains("[ad] banner BANNER_HEIGHT_50 load YOUR_FB_BANNER_PLACEMENT_ID", output);
     }
 
@@ -52,7 +32,7 @@ public class JobTests
         saved = new XmlHelper<GameData>().DeserializeObject(Game.SaveFile);
         Assert.True(saved.isSound && saved.isShack);
         Assert.Contains("[vibrate]", output);
-        Assert.DoesNotContain("Option", Panels(output));
+        Assert.DoesNotContain("Option", Game.Panels(output));
     }
 
     [Fact]
@@ -72,21 +52,21 @@ public class JobTests
         Game game = Game.Start();
         string output = game.Run("call ChooseScene OnClick 0", "show");
         Assert.Contains("board: Coin x33", output);
-        Assert.Equal(new[] { "DailyQuest", "bg_wellcome_first" }, Panels(output));
+        Assert.Equal(new[] { "DailyQuest", "bg_wellcome_first" }, Game.Panels(output));
         game.Run("call RefreshCoin OnClick 16");
         Game.EditSave(data => { data.ExitTime = DateTime.Now.AddHours(-2); data.OwnCoins = 40; });
         game = Game.Restart();
         output = game.Run("call ChooseScene OnClick 0", "show");
         // One coin every 9 minutes for 2 hours, within the holding limit of 60.
         Assert.Contains("DailyQuest/txt_Reward2:  <color=yellow>13</color> Coins,<color=yellow>60</color> Limited", output);
-        Assert.Contains("bg_wellcome", Panels(output));
+        Assert.Contains("bg_wellcome", Game.Panels(output));
         Assert.Equal(53, Data.OwnCoins);
     }
 
     [Fact]
     public void DropCostsACoinAndAChargeAtTheClampedPointAndTheChargeReloads()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run("mouse 400 300", "call RefreshCoin OnClick 7");
         Assert.Equal(59, Data.OwnCoins);
         Assert.Equal(3, Data.CoinInHand);
@@ -100,7 +80,7 @@ public class JobTests
     [Fact]
     public void CollectingPaysAndALevelUpRaisesTheWallsAndPushesLong()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.PlayerExp = 49;
         game.Run("enter CollectCoin Coin");
         Assert.Equal(61, Data.OwnCoins);
@@ -114,7 +94,7 @@ public class JobTests
     [Fact]
     public void LostPiecesGoAndALostCoinCountsTowardIncurable()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run("fall Coin", "enter MissCoins Coin", "frames 1");
         Assert.Equal(31, RefreshCoin.CoinList.Count);
         Assert.Equal(1, Data.PlayerAchieve.TotalLostCount);
@@ -124,7 +104,7 @@ public class JobTests
     [Fact]
     public void WallsRiseForTheirTimeWithACooldownThatCoinsClear()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("call RefreshCoin OnClick 0", "show");
         Assert.All(Data.WallUp, Assert.True);
         Assert.True(Data.Wall_CD > 599);
@@ -141,7 +121,7 @@ public class JobTests
     [Fact]
     public void ShakePushesTheLowCoinsBackAndCoolsDown()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         GameObject coin = RefreshCoin.CoinList[0];
         Vector3 before = coin.transform.position;
         game.Run("call RefreshCoin OnClick 1");
@@ -156,18 +136,18 @@ public class JobTests
         Data.OwnCoins = 0;
         game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0");
         string output = game.Run("call RefreshCoin OnClick 7", "show");
-        Assert.Contains("Broke", Panels(output));
+        Assert.Contains("Broke", Game.Panels(output));
         Assert.Contains("Broke/lb_offlineCoin: 9", output);
         Assert.Contains("Broke/BrokeTime: 29", output);
         output = game.Run("wait 30", "show");
         Assert.Equal(1, Data.OwnCoins);
-        Assert.DoesNotContain("Broke", Panels(output));
+        Assert.DoesNotContain("Broke", Game.Panels(output));
     }
 
     [Fact]
     public void SlotSpinPaysTheBonusAndReturnsToTheBoard()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         for (int i = 0; i < 10; i++)
         {
             game.Run("enter SlotCube Coin");
@@ -179,7 +159,7 @@ public class JobTests
         output = game.Run("call Slot OnClick 3", "wait 8", "show");
         // The first spin in the slot always wins 50.
         Assert.Contains("Text_final: 50", output);
-        Assert.Contains("Broke", Panels(output));
+        Assert.Contains("Broke", Game.Panels(output));
         Assert.Equal(110, Data.OwnCoins);
         Assert.Contains("-- screen (MainGame)", game.Run("call Slot OnClick 2", "show"));
     }
@@ -192,7 +172,7 @@ public class JobTests
         game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0");
         string output = game.Run("call RefreshCoin OnClick 8", "show");
         Assert.Contains("QuestOption/QuestText: Use the slot once", output);
-        Assert.Contains("ico_done", Panels(output));
+        Assert.Contains("ico_done", Game.Panels(output));
         Assert.Equal(70, Data.OwnCoins);
         Assert.Equal(10, Data.PlayerExp);
         Assert.Contains("-- screen (Slot)", game.Run("call RefreshCoin OnClick 14", "show"));
@@ -204,9 +184,9 @@ public class JobTests
     [Fact]
     public void PauseStopsTheBoardAndLeavesToTheMenuSaving()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("call RefreshCoin OnClick 9", "call Pause OnClick 3", "show");
-        Assert.Contains("Pause", Panels(output));
+        Assert.Contains("Pause", Game.Panels(output));
         Assert.Equal(0, Time.timeScale);
         Assert.False(Data.isSound);
         game.Run("call Pause OnClick 0");
@@ -218,7 +198,7 @@ public class JobTests
     [Fact]
     public void ShopAsksTheStoreWhichAnswersUnpaid()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("call RefreshCoin OnClick 11", "call Shop OnClick 0", "frames 30");
         Assert.Contains("[android] Buy(co_70_coin, " + Data.GoodsLD + ")", output);
         Assert.Equal(60, Data.OwnCoins);
@@ -228,13 +208,13 @@ public class JobTests
         shop.processPurchaseFinished("co_70_coin@@@@" + Data.GoodsLD);
         Assert.Equal(130, Data.OwnCoins);
         output = game.Run("call Shop OnClick 100", "show");
-        Assert.DoesNotContain("Shop", Panels(output));
+        Assert.DoesNotContain("Shop", Game.Panels(output));
     }
 
     [Fact]
     public void AchievementIsReachedShownAndClaimed()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.PlayerAchieve.TotalWallCount = 49;
         string output = game.Run("call RefreshCoin OnClick 0", "frames 1", "show");
         Assert.Contains("Canvas/go_Achieved(Clone)/title: Great Wall", output);
@@ -242,7 +222,7 @@ public class JobTests
         output = game.Run("call RefreshCoin OnClick 19", "wait 2", "show");
         Assert.Equal(18, output.Split('\n').Count(l => l.EndsWith("AchieveItem(Clone)/coin/count: 50")));
         Assert.Contains("Canvas/Achieve(Clone)/AchieveItem(Clone)/pgs_bg/lb: 1 / 50", output);
-        Assert.DoesNotContain("go_Achieved(Clone)", Panels(output));
+        Assert.DoesNotContain("go_Achieved(Clone)", Game.Panels(output));
         game.Run("call AchieveItem#6 OnClick 0");
         Assert.Equal(110, Data.OwnCoins);
         Assert.True(Data.PlayerAchieve.IsGetReward[6]);
@@ -254,8 +234,8 @@ public class JobTests
     [Fact]
     public void GiftWindowTurnsGiftsIntoCoinsAfterTheAd()
     {
-        Game game = ClassicBoard();
-        Camera.SendMessage("AddSilverCoin", Vector3.zero);
+        Game game = Game.ClassicBoard();
+        Game.Camera.SendMessage("AddSilverCoin", Vector3.zero);
         game.Run("enter CollectCoin SilverCoin");
         Assert.Equal(1, Data.PlayerGift);
         Assert.Equal(63, Data.OwnCoins);
@@ -269,11 +249,11 @@ public class JobTests
     [Fact]
     public void RewardedVideoPaysTenCoins()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("wait 21", "show");
-        Assert.Contains("shine", Panels(output));
+        Assert.Contains("shine", Game.Panels(output));
         output = game.Run("call ADScript Pupup", "show");
-        Assert.Contains("ADC_msg(Clone)", Panels(output));
+        Assert.Contains("ADC_msg(Clone)", Game.Panels(output));
         Assert.Contains("Canvas/ADC_msg(Clone)/msgBox/lb_count: x10", output);
         game.Run("call ADCMsgBoxScript OnClick 1", "wait 1.5");
         Assert.Equal(70, Data.OwnCoins);
@@ -283,7 +263,7 @@ public class JobTests
     [Fact]
     public void AdsShowAnInterstitialOnThePrizeScreenAndFoldTheirChoices()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("call RefreshCoin OnClick 2", "frames 3");
         Assert.Contains("[ad] interstitial shown YOUR_FB_INTERSTITIAL_PLACEMENT_ID", output);
         game.Run("call Fav OnClick 2", "call RefreshCoin OnClick 19", "wait 0.5");
@@ -347,7 +327,7 @@ public class JobTests
         Assert.Equal(2, Data.MinigameChance);
         Assert.Equal(1, Data.MiniPlaytime);
         // Before four wins in a row the picked card always matches.
-        Assert.Contains("Win", Panels(game.Run("show")));
+        Assert.Contains("Win", Game.Panels(game.Run("show")));
         Assert.Equal(62, Data.OwnCoins);
         Assert.Equal(2, Data.MinigameWin);
         Assert.Contains("-- screen (FavScene)", game.Run("call MiniGame OnClick 2", "show"));
@@ -360,7 +340,7 @@ public class JobTests
         Data.TaskType = TaskType.exp20;
         Data.expTaskCounter = 1000;
         string output = game.Run("call ChooseScene OnClick 1", "show");
-        Assert.Contains("Welcome", Panels(output));
+        Assert.Contains("Welcome", Game.Panels(output));
         Assert.Contains("board: EgyptCoin x33", output);
         game.Run("call EgyptMain OnClick 10", "call InitCoins OnClick 0", "call EgyptMain OnClick 0", "mouse 250 400", "call EgyptMain OnClick 7");
         Assert.All(Data.EWallUp, Assert.True);
@@ -371,7 +351,7 @@ public class JobTests
     [Fact]
     public void SavedBoardComesBackOnANewStart()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.PlayerExp = 30;
         game.Run("mouse 250 400", "call RefreshCoin OnClick 7", "call RefreshCoin OnClick 0", "call RefreshCoin OnClick 9", "call Pause OnClick 1");
         game = Game.Restart();
@@ -386,25 +366,25 @@ public class JobTests
     [Fact]
     public void LastJigsawPieceUnlocksEgypt()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         for (int i = 0; i < 8; i++)
         {
             PlayRecord.Current.JigCount["Jig" + i] = 1;
         }
-        Camera.SendMessage("ResetCoin", new Stuff { name = "Jigsaw9", position = Vector3.zero, rotation = Quaternion.identity });
+        Game.Camera.SendMessage("ResetCoin", new Stuff { name = "Jigsaw9", position = Vector3.zero, rotation = Quaternion.identity });
         string output = game.Run("enter CollectCoin Jigsaw", "show");
-        Assert.Contains("UnlockEgypt", Panels(output));
+        Assert.Contains("UnlockEgypt", Game.Panels(output));
         Assert.Equal(0, Time.timeScale);
         output = game.Run("call RefreshCoin OnClick 17", "call RefreshCoin OnClick 16", "show");
-        Assert.Contains("Btn_Egypt", Panels(output));
+        Assert.Contains("Btn_Egypt", Game.Panels(output));
     }
 
     [Fact]
     public void ThreeQuickCollectionsShowTheRatingAndMakeASilverCoin()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("enter CollectCoin Coin", "enter CollectCoin Coin", "enter CollectCoin Coin", "show");
-        Assert.Contains("Rate", Panels(output));
+        Assert.Contains("Rate", Game.Panels(output));
         Assert.Contains("board: Coin x29, SilverCoin x1", output);
     }
 
@@ -437,13 +417,13 @@ public class JobTests
     [Fact]
     public void EscapeClosesTheTopPanelElsePausesOrLeaves()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         string output = game.Run("call RefreshCoin OnClick 11", "key Escape", "show");
-        Assert.DoesNotContain("Shop", Panels(output));
-        Assert.Contains("Pause", Panels(game.Run("key Escape", "show")));
+        Assert.DoesNotContain("Shop", Game.Panels(output));
+        Assert.Contains("Pause", Game.Panels(game.Run("key Escape", "show")));
         game.Run("key Escape", "call RefreshCoin OnClick 2");
         Assert.Contains("-- screen (MainGame)", game.Run("frames 30", "key Escape", "show"));
         game.Run("call RefreshCoin OnClick 2", "frames 30", "tap 240 286");
-        Assert.Contains("Exit", Panels(game.Run("key Escape", "show")));
+        Assert.Contains("Exit", Game.Panels(game.Run("key Escape", "show")));
     }
 }

@@ -16,17 +16,6 @@ public class RuleTests
 {
     static GameData Data => Game.Data;
 
-    static GameObject Camera => GameObject.Find("Main Camera");
-
-    static Game ClassicBoard()
-    {
-        Game game = Game.Start();
-        Data.TaskType = TaskType.exp20;
-        Data.expTaskCounter = 1000;
-        game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0");
-        return game;
-    }
-
     static void SetAll(Dictionary<string, int> counts, string name, int count)
     {
         foreach (string key in counts.Keys.Where(k => k.StartsWith(name)).ToList())
@@ -114,7 +103,7 @@ public class RuleTests
     [Fact]
     public void ChargesReloadOneAtATimeUpToFour()
     {
-        ClassicBoard();
+        Game.ClassicBoard();
         Data.CoinInHand = 2;
         Special.Current.ResetLoad();
         Special.Current.ResetLoad();
@@ -188,7 +177,7 @@ public class RuleTests
     [Fact]
     public void EveryFrameChecksPlayTimeCoinsHeldAndDaysInARow()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.OwnCoins = 1500;
         Data.PlayerAchieve.TotalRowDays = 5;
         Data.PlayerAchieve.TotalPlayTime = 50 * 3600 - 0.01f;
@@ -315,7 +304,7 @@ public class RuleTests
     [Fact]
     public void BuffsRefuseASecondUseAndAnHourglassWithoutWalls()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         BuffManager buffs = BuffManager.Current;
         Assert.Equal("", buffs.AddBuff(BuffType.Crown));
         Assert.Equal("It has been used", buffs.AddBuff(BuffType.Crown));
@@ -335,7 +324,7 @@ public class RuleTests
     [Fact]
     public void BuffsBelongToTheirModeAndOutlastTheScene()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         BuffManager.Current.AddBuff(BuffType.Spring);
         game.Run("call RefreshCoin OnClick 16", "call ChooseScene OnClick 1");
         Assert.False(BuffManager.Current.IsGetPrizeDropped());
@@ -346,7 +335,7 @@ public class RuleTests
     [Fact]
     public void HourglassKeepsTheWallsUpLonger()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run("call RefreshCoin OnClick 0", "wait 5");
         Config.HourglassUsable = true;
         BuffManager.Current.AddBuff(BuffType.Hourglass);
@@ -359,12 +348,12 @@ public class RuleTests
     [Fact]
     public void CrownDoublesTheExpOfSpecialsAndPrizes()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         BuffManager.Current.AddBuff(BuffType.Crown);
-        Camera.SendMessage("AddSilverCoin", Vector3.zero);
+        Game.Camera.SendMessage("AddSilverCoin", Vector3.zero);
         game.Run("enter CollectCoin SilverCoin");
         Assert.Equal(4, Data.PlayerExp);
-        Camera.SendMessage("ResetCoin", new Stuff { name = "Apple2", position = Vector3.zero, rotation = Quaternion.identity });
+        Game.Camera.SendMessage("ResetCoin", new Stuff { name = "Apple2", position = Vector3.zero, rotation = Quaternion.identity });
         game.Run("wait 3.1", "enter CollectCoin Apple2");
         Assert.Equal(10, Data.PlayerExp);
     }
@@ -374,7 +363,7 @@ public class RuleTests
     [Fact]
     public void InsertCounterTurnsDropsIntoSilverPropsPrizesAndJigsaws()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.InsertCounter = 9;
         game.Run("call RefreshCoin OnClick 7");
         Assert.Single(RefreshCoin.CoinList, c => c.name == "SilverCoin(Clone)");
@@ -393,10 +382,10 @@ public class RuleTests
     [Fact]
     public void CollectorPaysEachKindOfPiece()
     {
-        Game game = ClassicBoard();
-        Camera.SendMessage("Coin_Exp_100", Vector3.zero);
-        Camera.SendMessage("BigCoin", Vector3.zero);
-        Camera.SendMessage("Coin_Wall_ALL", Vector3.zero);
+        Game game = Game.ClassicBoard();
+        Game.Camera.SendMessage("Coin_Exp_100", Vector3.zero);
+        Game.Camera.SendMessage("BigCoin", Vector3.zero);
+        Game.Camera.SendMessage("Coin_Wall_ALL", Vector3.zero);
         game.Run("enter CollectCoin Exp100");
         // "Exp100" also holds "10", so it pays 110.
         Assert.Equal(110, Data.PlayerExp);
@@ -407,7 +396,7 @@ public class RuleTests
         Assert.All(Data.WallUp, Assert.True);
         Assert.Equal(3, Data.PlayerAchieve.GetSpecialCoin);
         Data.PlayerGift = 5;
-        Camera.SendMessage("AddSilverCoin", Vector3.zero);
+        Game.Camera.SendMessage("AddSilverCoin", Vector3.zero);
         game.Run("wait 3.1", "enter CollectCoin SilverCoin");
         Assert.Equal(5, Data.PlayerGift);
     }
@@ -415,7 +404,7 @@ public class RuleTests
     [Fact]
     public void CoinTaskCountsCollectedCoinsDownToItsCompletion()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.TaskType = TaskType.coin20;
         Data.coinTaskCounter = 2;
         game.Run("enter CollectCoin Coin", "wait 3.1", "enter CollectCoin Coin");
@@ -427,17 +416,17 @@ public class RuleTests
     [Fact]
     public void FirstPrizeOfAKindShowsItsTipOnce()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.TaskType = TaskType.prize;
-        Camera.SendMessage("ResetCoin", new Stuff { name = "Clock3", position = Vector3.zero, rotation = Quaternion.identity });
+        Game.Camera.SendMessage("ResetCoin", new Stuff { name = "Clock3", position = Vector3.zero, rotation = Quaternion.identity });
         game.Run("enter CollectCoin Clock3", "call RefreshCoin OnClick 14", "wait 4");
         Assert.Equal(1, PlayRecord.Current.MainGameFav["Clock3"]);
         Assert.Equal(1, Data.PlayerAchieve.TotalFavCount);
         Assert.Equal(0, PlayRecord.Current.MainTips["Clock"]);
         SetAll(PlayRecord.Current.MainGameFav, "Clock", 1);
-        Camera.SendMessage("ResetCoin", new Stuff { name = "Clock4", position = Vector3.zero, rotation = Quaternion.identity });
+        Game.Camera.SendMessage("ResetCoin", new Stuff { name = "Clock4", position = Vector3.zero, rotation = Quaternion.identity });
         string output = game.Run("enter CollectCoin Clock4", "wait 4", "show");
-        Assert.Contains("Tips", output.Split('\n').Last(l => l.StartsWith("panels:")));
+        Assert.Contains("Tips", Game.Panels(output));
         Assert.Equal(1, PlayRecord.Current.MainTips["Clock"]);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, Data.PlayerAchieve.GetFavPkgCount);
@@ -446,9 +435,9 @@ public class RuleTests
     [Fact]
     public void LostPrizeComesBackWithASpringBuff()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         BuffManager.Current.AddBuff(BuffType.Spring);
-        Camera.SendMessage("ResetCoin", new Stuff { name = "Diamond1", position = Vector3.zero, rotation = Quaternion.identity });
+        Game.Camera.SendMessage("ResetCoin", new Stuff { name = "Diamond1", position = Vector3.zero, rotation = Quaternion.identity });
         game.Run("fall Diamond1");
         Assert.Equal(1, PlayRecord.Current.MainGameFav["Diamond1"]);
         Assert.DoesNotContain(RefreshCoin.CoinList, c => c.name.StartsWith("Diamond"));
@@ -463,7 +452,7 @@ public class RuleTests
         game.Run("call ChooseScene OnClick 1", "call EgyptMain OnClick 10", "call InitCoins OnClick 0");
         for (int i = 0; i < 30 && !EgyptMain.EgyptCoinList.Any(c => c.name.StartsWith("EGift1")); i++)
         {
-            Camera.SendMessage("ResetCoin", new Stuff { name = "EGift1", position = Vector3.zero, rotation = Quaternion.identity });
+            Game.Camera.SendMessage("ResetCoin", new Stuff { name = "EGift1", position = Vector3.zero, rotation = Quaternion.identity });
             game.Run("fall EGift1");
         }
         GameObject back = EgyptMain.EgyptCoinList.Single(c => c.name.StartsWith("EGift1"));
@@ -475,7 +464,7 @@ public class RuleTests
     [Fact]
     public void CombosOfFourAndFiveMakeAPropAndOnePrize()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run(Enumerable.Repeat("enter CollectCoin Coin", 4).ToArray());
         Assert.Single(RefreshCoin.CoinList, c => c.name == "SilverCoin(Clone)");
         Assert.Single(RefreshCoin.CoinList, c => !c.name.StartsWith("Coin") && !c.name.StartsWith("Silver"));
@@ -525,8 +514,8 @@ public class RuleTests
     [Fact]
     public void SlotChargesToTenOnPlainCoinsOnly()
     {
-        Game game = ClassicBoard();
-        Camera.SendMessage("AddSilverCoin", Vector3.zero);
+        Game game = Game.ClassicBoard();
+        Game.Camera.SendMessage("AddSilverCoin", Vector3.zero);
         game.Run("enter SlotCube SilverCoin");
         Assert.Equal(0, Data.GetSlotCount);
         game.Run(Enumerable.Repeat("enter SlotCube Coin", 12).ToArray());
@@ -542,17 +531,17 @@ public class RuleTests
         game.Run("scene MiniGame", "call MiniGame OnClick 3", "wait 4", "call MiniGame OnClick 5", "wait 3");
         Assert.Equal(68, Data.OwnCoins);
         Assert.Equal(4, Data.MinigameWin);
-        Assert.Contains("Popup", game.Run("show").Split('\n').Last(l => l.StartsWith("panels:")));
+        Assert.Contains("Popup", Game.Panels(game.Run("show")));
         Data.MinigameChance = 0;
         Data.RedDiamond = 0;
         string output = game.Run("scene MiniGame", "call MiniGame OnClick 7", "show");
-        Assert.Contains("Shop", output.Split('\n').Last(l => l.StartsWith("panels:")));
+        Assert.Contains("Shop", Game.Panels(output));
     }
 
     [Fact]
     public void PurchaseAnswerCreditsGemsOnlyForTheOrderAsked()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run("call RefreshCoin OnClick 11", "call Shop OnClick 6");
         string firstOrder = Data.GoodsLD;
         game.Run("call Shop OnClick 7");
@@ -568,7 +557,7 @@ public class RuleTests
     [Fact]
     public void PurchaseCheckServerAlwaysRefuses()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         game.Run("call RefreshCoin OnClick 11");
         Shop shop = UnityEngine.Object.FindObjectOfType<Shop>();
         shop.StartCoroutine(shop.OnGoogleIAP("info", "sign"));
@@ -580,7 +569,7 @@ public class RuleTests
     [Fact]
     public void GiftWindowWithoutAnAdKeepsTheGifts()
     {
-        Game game = ClassicBoard();
+        Game game = Game.ClassicBoard();
         Data.PlayerGift = 2;
         game.Run("call RefreshCoin OnClick 20", "call ADFbNativeFull OnClick 0", "frames 2");
         Assert.Equal(2, Data.PlayerGift);
@@ -616,7 +605,7 @@ public class RuleTests
         game.Run("call ChooseScene OnClick 0", "call InitCoins OnClick 0", "wait 21");
         string output = game.Run("call ADScript Pupup", "call ADCMsgBoxScript OnClick 1", "wait 2", "show");
         Assert.Equal(60, Data.OwnCoins);
-        Assert.DoesNotContain("shine", output.Split('\n').Last(l => l.StartsWith("panels:")));
+        Assert.DoesNotContain("shine", Game.Panels(output));
         Data.ADCLastTime = DateTime.Now.AddDays(-1);
         game.Run("call RefreshCoin OnClick 16", "call ChooseScene OnClick 0");
         Assert.Equal(0, Data.ADCPlayCount);
