@@ -100,7 +100,8 @@ public class ADFbNative : MonoBehaviour
 
     IEnumerator loadNative(float time)
     {
-        // Both groups are hidden while loading. On success only HideObjectIfError is shown again.
+        // Both groups are hidden while loading. On success HideObjectIfError is shown again, on
+        // failure ShowObjectIfError.
         foreach (var hide in HideObjectIfError)
         {
             hide.gameObject.SetActive(false);

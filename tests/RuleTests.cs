@@ -241,6 +241,30 @@ public class RuleTests
         Assert.Equal(36, PlayRecord.Current.MainGameFav.Count);
     }
 
+    // ---- The prize screen
+
+    [Fact]
+    public void DiamondAndAppleFromTheLeftShelfRainAndShakeOnTheBoard()
+    {
+        Game game = Game.Start();
+        Data.TaskType = TaskType.exp20;
+        PlayRecord.Current.MainGameFav["Diamond1"] = 2;
+        PlayRecord.Current.MainGameFav["Apple1"] = 1;
+        game.Run("scene FavScene", "frames 30", "drag 300", "wait 1.5");
+        Assert.Equal(22, Game.Camera.transform.position.x, 1);
+        game.Run("tap 180 340", "wait 1", "call Fav OnClick 4", "wait 1", "tap 180 400", "wait 1", "call Fav OnClick 4", "wait 1");
+        Assert.True(Config.GoldRain);
+        Assert.Equal(100, Config.Shock);
+        string output = game.Run("tap 180 340", "wait 1", "call Fav OnClick 4", "show");
+        Assert.Contains("Alterpopup/AlterMessage: It has been used", output);
+        Assert.Equal(1, PlayRecord.Current.MainGameFav["Diamond1"]);
+        game.Run("call Fav OnClick 2", "call InitCoins OnClick 0");
+        Assert.Equal(37, RefreshCoin.CoinList.Count);
+        Vector3 before = RefreshCoin.CoinList[0].transform.position;
+        game.Run("wait 1.1");
+        Assert.True(RefreshCoin.CoinList[0].transform.position == before + new Vector3(0, 5, -6 - Special.Current.Magnitude));
+    }
+
     // ---- DataHandler: the old save's migration
 
     static string Base64(object value)
