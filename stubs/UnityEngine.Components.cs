@@ -17,7 +17,6 @@ namespace UnityEngine
         readonly string content;
         public TextAsset() : this("") { }
         public TextAsset(string text) { content = text ?? ""; }
-        public string text => content;
         public override string ToString() => content;
     }
 
@@ -25,7 +24,6 @@ namespace UnityEngine
     {
         Material[] mats = new Material[1];
         Material instance;
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set { mats = new[] { value }; } }
         /// <summary>As in Unity, the getter returns this renderer's own instance of the material (a copy
         /// named "... (Instance)"), so it never equals the assigned asset.</summary>
@@ -47,18 +45,14 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
         public Vector3 center { get; set; }
     }
-    public class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
     public class MeshCollider : Collider { }
-    public class Rigidbody : Component { }
     public class CanvasRenderer : Component { }
-    public class Canvas : Behaviour { }
 
     /// <summary>A plain orthographic view: s = 2 * orthographicSize / Screen.height world units a pixel,
     /// the screen centre on the camera's position, x along its right, y along its up.</summary>
@@ -82,33 +76,24 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool mute { get; set; }
-        public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Log("plays " + ClipName(clip));
-        public void Play() { isPlaying = true; Log("plays " + ClipName(clip)); }
-        public void Stop() { isPlaying = false; Log("stops"); }
+        public void Play() => Log("plays " + ClipName(clip));
+        public void Stop() => Log("stops");
         void Log(string what) => Host.Out.WriteLine($"[audio] {name} {what}{(mute ? " (muted)" : "")}");
         static string ClipName(AudioClip c) => c == null ? "nothing" : c.name;
     }
 
-    /// <summary>A blank animator: no controller, so it is in no named state until Play(stateName).</summary>
+    /// <summary>A blank animator: no controller, so it is in no named state.</summary>
     public class Animator : Behaviour
     {
-        string state;
         public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
-        public void Play(string stateName) => state = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
     }
     public struct AnimatorStateInfo
     {
-        readonly string state;
-        internal AnimatorStateInfo(string state) { this.state = state; }
-        public bool IsName(string name) => state != null && (name == state || name == "Base Layer." + state);
+        public bool IsName(string name) => false;
     }
 
     public struct RaycastHit
@@ -116,7 +101,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -124,7 +108,6 @@ namespace UnityEngine
     /// axis-aligned box around its object (scaled by lossyScale). No simulation.</summary>
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) => Raycast(new Ray(origin, direction), out _, maxDistance);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default;
@@ -133,30 +116,30 @@ namespace UnityEngine
             {
                 if (!g.activeInHierarchy) continue;
                 foreach (var c in g.components)
-                    if (c is Collider col && col.enabled && Hit(ray, col, out float d, out Vector3 n) && d <= maxDistance && (!any || d < hitInfo.distance))
+                    if (c is Collider col && col.enabled && Hit(ray, col, out float d) && d <= maxDistance && (!any || d < hitInfo.distance))
                     {
                         any = true;
-                        hitInfo = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d), normal = n };
+                        hitInfo = new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) };
                     }
             }
             return any;
         }
 
-        static bool Hit(Ray ray, Collider c, out float distance, out Vector3 normal)
+        static bool Hit(Ray ray, Collider c, out float distance)
         {
             var t = c.transform;
-            var size = c is BoxCollider b ? b.size : c is SphereCollider s ? Vector3.one * (2f * s.radius) : Vector3.one;
+            var size = c is BoxCollider b ? b.size : Vector3.one;
             var center = t.position + (c is BoxCollider bc ? bc.center : Vector3.zero);
             var extent = Vector3.Scale(size, t.lossyScale);
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
-            normal = Vector3.zero; distance = 0f;
+            distance = 0f;
             for (int i = 0; i < 3; i++)
             {
                 float o = ray.origin[i], d = ray.direction[i], half = Mathf.Abs(extent[i]) / 2f, lo = center[i] - half, hi = center[i] + half;
                 if (Mathf.Abs(d) < 1e-9f) { if (o < lo || o > hi) return false; continue; }
                 float a = (lo - o) / d, e = (hi - o) / d;
                 if (a > e) (a, e) = (e, a);
-                if (a > near) { near = a; normal = Vector3.zero; normal[i] = d > 0 ? -1f : 1f; }
+                if (a > near) near = a;
                 far = Mathf.Min(far, e);
                 if (near > far) return false;
             }
@@ -170,8 +153,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
 }

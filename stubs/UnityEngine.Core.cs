@@ -9,8 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double now, unscaledNow;   // kept in double so that waits end on exact frames
-        public static float time => (float)now;
-        public static float unscaledTime => (float)unscaledNow;
         public static float realtimeSinceStartup => (float)unscaledNow;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
@@ -33,7 +31,6 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random(0);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float value => (float)rng.NextDouble();
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
@@ -55,10 +52,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) => Engine.pendingLoad = name;
         public static string loadedLevelName { get; internal set; } = "";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static void OpenURL(string url) => Host.Out.WriteLine("[url] " + url);
-        public static void Quit() => Host.Out.WriteLine("[quit]");
     }
 
     public static class Resources
@@ -88,18 +82,12 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; internal set; }
         // A key the host pressed is down, released and held during the next frame only.
         public static bool GetKeyUp(KeyCode key) => current.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => current.Contains(key);
-        public static bool GetKey(KeyCode key) => current.Contains(key);
-        public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static int touchCount => 0;
         internal static void BeginFrame() { current.Clear(); current.UnionWith(pressed); pressed.Clear(); }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Host.Out.WriteLine(message ?? "Null");
-        public static void LogWarning(object message) => Host.Out.WriteLine("WARNING: " + (message ?? "Null"));
         public static void LogError(object message) => Host.Out.WriteLine("ERROR: " + (message ?? "Null"));
         public static void LogException(Exception exception) => LogError(exception.GetType().Name + ": " + exception.Message);
     }
@@ -116,7 +104,6 @@ namespace UnityEngine
         internal AndroidJavaObject(string className) { this.className = className; }
         public void Call(string methodName, params object[] args) =>
             Host.Out.WriteLine($"[android] {methodName}({string.Join(", ", args ?? Array.Empty<object>())})");
-        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default; }
         public T GetStatic<T>(string fieldName) =>
             className == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject)
                 ? (T)(object)new AndroidJavaObject("android.app.Activity") : default;
@@ -129,17 +116,13 @@ namespace UnityEngine
 
     /// <summary>Unity 4 web request (obsolete later). No network: one frame after it is made, it is done
     /// with an error and no text.</summary>
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         readonly int made = Time.frameCount;
-        public WWW(string url) : this(url, null) { }
-        public WWW(string url, byte[] postData) { this.url = url; Engine.requests.Add(this); }
-        public string url { get; }
+        public WWW(string url, byte[] postData) { Engine.requests.Add(this); }
         public bool isDone { get; private set; }
         public string error { get; private set; }
         public string text => "";
-        public byte[] bytes => Array.Empty<byte>();
-        public void Dispose() { }
         internal void Tick()
         {
             if (Time.frameCount <= made) return;

@@ -15,7 +15,6 @@ namespace UnityEngine
     public static class Host
     {
         public static TextWriter Out { get; set; } = Console.Out;
-        public static bool InFrame => Engine.inFrame;
         public static void Reset(int seed) => Engine.Reset(seed);
         public static void RegisterScene(string name, Action setup) => Engine.scenes[name] = setup;
         public static void RegisterPrefab(string path, Action<GameObject> build) => Engine.prefabBuilders[path] = build;
@@ -46,7 +45,6 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new();
         internal static readonly List<WWW> requests = new();
         static readonly Queue<Object> doomed = new();
-        static readonly List<(Object obj, double at)> timedDestroys = new();
         internal static readonly Dictionary<string, Action> scenes = new();
         internal static readonly Dictionary<string, Action<GameObject>> prefabBuilders = new();
         static readonly Dictionary<string, Object> resources = new();
@@ -61,7 +59,7 @@ namespace UnityEngine
             foreach (var g in scene.Concat(assets).ToArray()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             foreach (var o in resources.Values) o.destroyed = true;
             scene.Clear(); assets.Clear(); behaviours.Clear(); starting.Clear(); coroutines.Clear(); invokes.Clear();
-            requests.Clear(); doomed.Clear(); timedDestroys.Clear(); scenes.Clear(); prefabBuilders.Clear(); resources.Clear();
+            requests.Clear(); doomed.Clear(); scenes.Clear(); prefabBuilders.Clear(); resources.Clear();
             textFiles = null; prefabDepth = 0; pendingLoad = null; frameError = null;
             Time.Reset(); Screen.width = 480; Screen.height = 800;
             Input.pressed.Clear(); Input.current.Clear(); Input.mousePosition = Vector3.zero;
@@ -92,10 +90,8 @@ namespace UnityEngine
                 starting.RemoveAll(mb => mb.hasStarted || mb.destroyed);
                 foreach (var mb in behaviours.ToArray()) if (mb.hasStarted && mb.isLive && !mb.destroyed) Safely(mb, mb.M.Update);
                 RunInvokes();
-                RunCoroutines(false);
+                RunCoroutines();
                 foreach (var mb in behaviours.ToArray()) if (mb.hasStarted && mb.isLive && !mb.destroyed) Safely(mb, mb.M.OnGUI);
-                RunCoroutines(true);
-                foreach (var d in timedDestroys.ToArray()) if (Time.now >= d.at - Eps) { timedDestroys.Remove(d); Destroy(d.obj, 0f); }
                 while (doomed.Count > 0) { var o = doomed.Dequeue(); Safely(() => DestroyNow(o)); }
                 if (pendingLoad != null) Safely(() => Load(pendingLoad));
                 Input.current.Clear();
@@ -212,7 +208,7 @@ namespace UnityEngine
             if (t.Assembly != typeof(Object).Assembly || !typeof(Component).IsAssignableFrom(t) || typeof(MonoBehaviour).IsAssignableFrom(t)) return null;
             if (t == typeof(Renderer)) return typeof(MeshRenderer);
             if (t == typeof(Collider)) return typeof(BoxCollider);
-            if (t == typeof(UI.Graphic) || t == typeof(UI.MaskableGraphic)) return typeof(UI.Image);
+            if (t == typeof(UI.Graphic)) return typeof(UI.Image);
             return t.IsAbstract || t == typeof(Component) || t == typeof(Behaviour) ? null : t;
         }
 
@@ -233,10 +229,10 @@ namespace UnityEngine
         }
 
         // ---- Destroy -------------------------------------------------------------------------------------
-        internal static void Destroy(Object o, float t)
+        internal static void Destroy(Object o)
         {
             if (ReferenceEquals(o, null) || o.destroyed) return;
-            if (t > 0f) timedDestroys.Add((o, Time.now + t)); else doomed.Enqueue(o);
+            doomed.Enqueue(o);
         }
 
         internal static void DestroyNow(Object o)
@@ -314,12 +310,12 @@ namespace UnityEngine
             if (co.wait is WaitForSeconds w) co.until = Time.now + w.seconds;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (var co in coroutines.ToArray())
             {
                 if (co.done) continue;
-                bool ready = co.wait is WaitForEndOfFrame ? endOfFrame : !endOfFrame && Time.frameCount > co.frame && co.wait switch
+                bool ready = Time.frameCount > co.frame && co.wait switch
                 {
                     WaitForSeconds _ => Time.now >= co.until - Eps,
                     Coroutine inner => inner.done,
@@ -386,7 +382,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject s, Transform parent, Dictionary<Object, Object> map, bool inScene)
         {
-            var g = new GameObject(s.objName, inScene) { tag = s.tag, layer = s.layer, activeFlag = s.activeFlag };
+            var g = new GameObject(s.objName, inScene) { tag = s.tag, activeFlag = s.activeFlag };
             map[s] = g;
             map[s.tr] = g.tr;
             if (parent != null) { g.tr.par = parent; parent.kids.Add(g.tr); }
@@ -431,7 +427,6 @@ namespace UnityEngine
                     var n = (IList)Activator.CreateInstance(v.GetType());
                     foreach (var x in l) n.Add(One(x));
                     return n;
-                case UI.Button.ButtonClickedEvent e: return e.CopyFor(One);
                 default: return v;
             }
         }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) => objName = value;
-        public int GetInstanceID() => id;
         public override string ToString() => $"{name} ({GetType().Name})";
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => id;
@@ -28,9 +27,7 @@ namespace UnityEngine
         public static bool operator !=(Object x, Object y) => !(x == y);
         public static implicit operator bool(Object exists) => !Dead(exists);
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var g = target as GameObject ?? (target as Component)?.go;
@@ -40,7 +37,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, Quaternion.identity);
         public static T FindObjectOfType<T>() where T : Object => Engine.LiveComponents<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.LiveComponents<T>().ToArray();
         internal Object CloneAsset() { var o = (Object)MemberwiseClone(); o.id = ++lastId; o.objName += "(Clone)"; return o; }
     }
 
@@ -51,7 +47,6 @@ namespace UnityEngine
         internal readonly bool inScene;     // false: a prefab or placeholder asset (not in the scene, no messages)
         internal bool activeFlag = true, keep;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Engine.prefabDepth == 0) { }
         internal GameObject(string name, bool inScene)
         {
@@ -62,7 +57,6 @@ namespace UnityEngine
         }
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && (tr.par == null || tr.par.go.activeInHierarchy);
         public void SetActive(bool value)
@@ -99,8 +93,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) => Engine.Send(this, methodName, null);
         public void SendMessage(string methodName, object value) => Engine.Send(this, methodName, value);
         public static GameObject Find(string name) => Engine.Find(name);
-        public static GameObject FindWithTag(string tag) => Engine.scene.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public class Component : Object
@@ -112,23 +104,17 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.tr;
-        public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
         /// <summary>Unity 4 shortcut (obsolete in Unity 5) for GetComponent&lt;AudioSource&gt;().</summary>
         public AudioSource audio => GetComponent<AudioSource>();
-        /// <summary>Unity 4 shortcut (obsolete in Unity 5) for GetComponent&lt;Renderer&gt;().</summary>
-        public Renderer renderer => GetComponent<Renderer>();
     }
 
     /// <summary>Simplified hierarchy: world position = parent's world position + localPosition; world
     /// rotation = localRotation; lossyScale = product of the local scales.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp, ls = Vector3.one;
         internal Quaternion lr = Quaternion.identity;
@@ -140,7 +126,6 @@ namespace UnityEngine
         public Vector3 position { get => par == null ? lp : par.position + lp; set => lp = par == null ? value : value - par.position; }
         public Quaternion localRotation { get => lr; set => lr = value; }
         public Quaternion rotation { get => lr; set => lr = value; }
-        public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localScale { get => ls; set => ls = value; }
         public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
@@ -149,9 +134,6 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
         public Transform parent { get => par; set => SetParent(value, true); }
         public Transform root => par == null ? this : par.root;
-        public int childCount => kids.Count;
-        public Transform GetChild(int index) => kids[index];
-        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
         public void SetParent(Transform parent) => SetParent(parent, true);
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -188,18 +170,10 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             var q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition)
-        {
-            var d = worldPosition - position;
-            if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d);
         }
     }
 
@@ -210,8 +184,6 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get => new Vector2(lp.x, lp.y); set => lp = new Vector3(value.x, value.y, lp.z); }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
@@ -234,7 +206,6 @@ namespace UnityEngine
     {
         bool on = true;
         public bool enabled { get => on; set { if (on == value) return; on = value; Refresh(); } }
-        public bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -254,24 +225,18 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.owner == this && c.it == routine) c.done = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation(this, methodName, time, -1f));
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation(this, methodName, time, repeatRate));
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public bool IsInvoking(string methodName) => Engine.invokes.Any(i => !i.dead && i.mb == this && i.name == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator it;
