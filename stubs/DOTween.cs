@@ -16,16 +16,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear,
-        InSine, OutSine, InOutSine,
-        InQuad, OutQuad, InOutQuad,
-        InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart,
-        InExpo, OutExpo, InOutExpo,
-        InBack, OutBack, InOutBack,
-    }
+    public enum Ease { Linear, OutQuad, InCubic, OutCubic, OutQuart, OutExpo, InBack, OutBack }
 
     public enum PathType { Linear, CatmullRom }
 
@@ -338,35 +329,17 @@ namespace DG.Tweening.Core.Easing
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-                case Ease.InOutSine: return (1f - Mathf.Cos(t * Mathf.PI)) / 2f;
-                case Ease.InQuad: return In(t, 2f);
-                case Ease.InOutQuad: return InOut(t, 2f);
-                case Ease.InCubic: return In(t, 3f);
+                case Ease.InCubic: return Mathf.Pow(t, 3f);
                 case Ease.OutCubic: return Out(t, 3f);
-                case Ease.InOutCubic: return InOut(t, 3f);
-                case Ease.InQuart: return In(t, 4f);
                 case Ease.OutQuart: return Out(t, 4f);
-                case Ease.InOutQuart: return InOut(t, 4f);
-                case Ease.InExpo: return t <= 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f));
                 case Ease.OutExpo: return t >= 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
-                case Ease.InOutExpo:
-                    return t < 0.5f ? Evaluate(Ease.InExpo, t * 2f) / 2f : 0.5f + Evaluate(Ease.OutExpo, t * 2f - 1f) / 2f;
                 case Ease.InBack: return t * t * ((Back + 1f) * t - Back);
                 case Ease.OutBack: { float u = t - 1f; return 1f + u * u * ((Back + 1f) * u + Back); }
-                case Ease.InOutBack:
-                    return t < 0.5f ? Evaluate(Ease.InBack, t * 2f) / 2f : 0.5f + Evaluate(Ease.OutBack, t * 2f - 1f) / 2f;
-                default: return Out(t, 2f); // Unset, OutQuad
+                default: return Out(t, 2f); // OutQuad
             }
         }
 
-        static float In(float t, float pow) { return Mathf.Pow(t, pow); }
         static float Out(float t, float pow) { return 1f - Mathf.Pow(1f - t, pow); }
-        static float InOut(float t, float pow)
-        {
-            return t < 0.5f ? Mathf.Pow(t * 2f, pow) / 2f : 1f - Mathf.Pow((1f - t) * 2f, pow) / 2f;
-        }
     }
 }
 

@@ -10,17 +10,7 @@ using Ease = DG.Tweening.Ease;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType
-    {
-        linear,
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInBack, easeOutBack, easeInOutBack,
-        spring,
-    }
+    public enum EaseType { easeInCubic, easeOutCubic, easeOutExpo }
 
     enum Kind { Move, Scale }
 
@@ -115,15 +105,7 @@ public class iTween : MonoBehaviour
 
     static float Curve(EaseType e, float t)
     {
-        switch (e)
-        {
-            case EaseType.linear: return t;
-            // A damped swing that overshoots the target and settles on it.
-            case EaseType.spring: return 1f - Mathf.Cos(t * Mathf.PI * 4.5f) * Mathf.Pow(1f - t, 2.2f);
-            default:
-                // easeInQuad -> InQuad, and so on.
-                string name = e.ToString().Substring(4);
-                return EaseCurves.Evaluate((Ease)Enum.Parse(typeof(Ease), name), t);
-        }
+        // easeInCubic -> InCubic, and so on.
+        return EaseCurves.Evaluate((Ease)Enum.Parse(typeof(Ease), e.ToString().Substring(4)), t);
     }
 }
