@@ -163,6 +163,7 @@ public static class Scenes
         MiniGame game = go.AddComponent<MiniGame>();
         Fill(game, ("tIcon", 2), ("tCard", 3));
         game.fallingcoin = Resources.Load<GameObject>("Prefabs/UI/fallingcoin");
+        go.AddComponent<BuffManager>();
         new GameObject("Shop").AddComponent<Shop>();
     }
 

@@ -19,7 +19,7 @@ public class ADController : MonoBehaviour
     private InterstitialAd fb_InterstitialAd;
     private AdView fb_BannerAd;
 
-    public bool IsFullActive { get { return IsFbFullVisible && IsAbFullVisible; } }
+    public bool IsFullActive { get { return IsFbFullVisible || IsAbFullVisible; } }
     public bool IsFbFullVisible { get; private set; }
     public bool IsAbFullVisible { get; private set; }
     /// <summary>

@@ -1172,7 +1172,7 @@ public class EgyptMain : MonoBehaviour
             case (int)ClickType.CancelShop:
             Time.timeScale = 1;
             Shop.SetActive(false);
-            BuffManager.Current.runEnable = false;
+            BuffManager.Current.runEnable = true;
             break;
 
             case (int)ClickType.CancelBroke:
@@ -1338,7 +1338,7 @@ public class EgyptMain : MonoBehaviour
             }
             if (obj.transform.position.y < 10f)
             {
-                obj.transform.Translate(new Vector3(0, 5, -6), Space.Self);
+                obj.transform.Translate(new Vector3(0, 5, -6 - Special.Current.Magnitude), Space.Self);
             }
         }
 

@@ -406,10 +406,11 @@ public class MiniGame : MonoBehaviour {
 			break;
 		case 6:
 			Reset();
-			// A retry spends a chance; once chances reach 0 or below, the gem button appears as
-			// well.
+			// A retry spends a chance; once chances reach 0 or below, the gem button takes the
+			// try button's place.
 			GameDataManager.gameData.MinigameChance --;
 			if (GameDataManager.gameData.MinigameChance <= 0){
+				btn_try.SetActive (false);
 				btn_diamond.SetActive (true);
 			}else{
 				txt_try.text = GameDataManager.gameData.MinigameChance.ToString ();

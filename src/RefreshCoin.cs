@@ -1514,8 +1514,7 @@ public class RefreshCoin : MonoBehaviour
                 break;
             case 12://Shop.btn
                 #region
-                BuffManager.Current.runEnable = false;
-                // Closing the shop restores timeScale but leaves runEnable false.
+                BuffManager.Current.runEnable = true;
                 Time.timeScale = 1f;
                 this.Shop.SetActive(false);
                 #endregion

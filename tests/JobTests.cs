@@ -264,8 +264,10 @@ public class JobTests
     public void AdsShowAnInterstitialOnThePrizeScreenAndFoldTheirChoices()
     {
         Game game = Game.ClassicBoard();
-        string output = game.Run("call RefreshCoin OnClick 2", "frames 3");
+        string output = game.Run("call RefreshCoin OnClick 2", "frames 1", "key Escape", "show");
         Assert.Contains("[ad] interstitial shown YOUR_FB_INTERSTITIAL_PLACEMENT_ID", output);
+        // Escape is ignored while the interstitial shows.
+        Assert.Contains("-- screen (FavScene)", output);
         game.Run("call Fav OnClick 2", "call RefreshCoin OnClick 19", "wait 0.5");
         Image mask = UnityEngine.Object.FindObjectOfType<AdChoices>().transform.Find("mask").GetComponent<Image>();
         game.Run("call AdChoices OnClick 0", "wait 1");
@@ -330,6 +332,8 @@ public class JobTests
         Assert.Contains("Win", Game.Panels(game.Run("show")));
         Assert.Equal(62, Data.OwnCoins);
         Assert.Equal(2, Data.MinigameWin);
+        // Two tries spend the last chances; then only the gem button is left.
+        Assert.Equal(new[] { "btn_diamond" }, Game.Panels(game.Run("call MiniGame OnClick 6", "wait 4", "call MiniGame OnClick 4", "wait 3", "call MiniGame OnClick 6", "show")));
         Assert.Contains("-- screen (FavScene)", game.Run("call MiniGame OnClick 2", "show"));
     }
 

@@ -338,7 +338,8 @@ public class RuleTests
         Assert.Equal("", buffs.AddBuff(BuffType.Hourglass));
         Assert.True(buffs.IsFreeze());
         Assert.Equal(2, buffs.GetExpMultiplier());
-        game.Run("wait 11");
+        // Closing the shop lets the buffs run on.
+        game.Run("call RefreshCoin OnClick 11", "call RefreshCoin OnClick 12", "wait 11");
         Assert.False(buffs.IsFreeze());
         Assert.Equal(2, buffs.GetExpMultiplier());
         game.Run("wait 20");
@@ -501,7 +502,12 @@ public class RuleTests
     {
         Game game = Game.Start();
         Data.TaskType = TaskType.exp20;
-        game.Run("call ChooseScene OnClick 1", "call EgyptMain OnClick 10", "call InitCoins OnClick 0", "call EgyptMain OnClick 1", "call EgyptMain OnClick 1");
+        game.Run("call ChooseScene OnClick 1", "call EgyptMain OnClick 10", "call InitCoins OnClick 0");
+        // All four Egypt Apples push a shake 3 further.
+        for (int i = 1; i <= 4; i++) PlayRecord.Current.EgyptFav["EApple" + i] = 1;
+        Vector3 before = EgyptMain.EgyptCoinList[0].transform.position;
+        game.Run("call EgyptMain OnClick 1", "call EgyptMain OnClick 1");
+        Assert.True(EgyptMain.EgyptCoinList[0].transform.position == before + new Vector3(0, 5, -9));
         Assert.Equal(0, Data.EShock_CD);
         Data.EShock_CD = 149;
         game.Run("call EgyptMain OnClick 7", "call EgyptMain OnClick 7");
