@@ -180,7 +180,7 @@ public static class Scenes
         native.body = Child(go, "body").AddComponent<Text>();
         native.callToAction = Child(go, "callToAction").AddComponent<Text>();
         native.callToActionButton = Child(go, "btn_action").AddComponent<Button>();
-        Child(go, "AdChoices").AddComponent<AdChoices>();
+        Child(go, "AdChoices").AddComponent<AdChoices>().rect_Pos_Offest = new Vector2(10, 10);
     }
 
     static void NativeFull(GameObject root)

@@ -255,8 +255,8 @@ public class ADController : MonoBehaviour
 
     private bool DisposeBanner()
     {
-        // Returns false and leaves fb_BannerAd untouched when neither flag is set.
-        if (IsFbBannerLoaded || IsFbBannerVisible)
+        // Returns false when there is no view to release, including after a failed load.
+        if (fb_BannerAd != null)
         {
             fb_BannerAd.Dispose();
             fb_BannerAd = null;
@@ -308,6 +308,8 @@ public class ADController : MonoBehaviour
         // An empty placement id skips the request.
         if (string.IsNullOrEmpty(FbInterID))
             return;
+        // The previous visit's interstitial is released before the next one is made.
+        if (fb_InterstitialAd != null) fb_InterstitialAd.Dispose();
         fb_InterstitialAd = new InterstitialAd(FbInterID);
         fb_InterstitialAd.Register(gameObject);
 

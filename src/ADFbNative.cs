@@ -232,7 +232,7 @@ public class ADFbNative : MonoBehaviour
         {
             if (coverImage != null)
             {
-                if (coverImage.gameObject.activeSelf)
+                if (!coverImage.gameObject.activeSelf)
                 {
                     coverImage.gameObject.SetActive(true);
                 }
@@ -240,7 +240,7 @@ public class ADFbNative : MonoBehaviour
             }
             if (iconImage != null)
             {
-                if (iconImage.gameObject.activeSelf)
+                if (!iconImage.gameObject.activeSelf)
                 {
                     iconImage.gameObject.SetActive(true);
                 }

@@ -107,14 +107,17 @@ public partial class AdChoices : MonoBehaviour
 										// followed by a second toggle that would reopen the
 										// button.
 										base.StopCoroutine(this.coroutine);
-										// Slides back to the configured offset; 0.5 s, unscaled
-										// time, matching the expand tween.
-										this.rect.DOAnchorPosX(this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
+										// Slides back to where Start anchored it: minus the offset
+										// for the right-anchored leftward cases, plus it for the
+										// others; 0.5 s, unscaled time, matching the expand tween.
+										bool toLeft = this.direction == AdChoices.ExpandDirection.TopToLeft || this.direction == AdChoices.ExpandDirection.BottomToLeft;
+										this.rect.DOAnchorPosX(toLeft ? -this.rect_Pos_Offest.x : this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
 										// The mask is hidden only after the fill reaches 0, so the
-										// shrink animation stays visible.
+										// shrink animation stays visible, and not if the button has
+										// expanded again meanwhile.
 										this.im_mask.DOFillAmount(0f, 0.5f).SetUpdate(true).OnComplete(delegate()
 										{
-												this.im_mask.gameObject.SetActive(false);
+												if (!this.isexpand) this.im_mask.gameObject.SetActive(false);
 										});
 										this.isexpand = false;
 								}
@@ -126,10 +129,10 @@ public partial class AdChoices : MonoBehaviour
 										switch (this.direction)
 										{
 										case AdChoices.ExpandDirection.TopToLeft:
-												// Leftward cases subtract the mask width; with
-												// offset.x 10 and mask width 120 the target X is
-												// -110.
-												this.rect.DOAnchorPosX(-this.mask_sizedelta_x + this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
+												// Leftward cases rest at minus the offset and
+												// subtract the mask width; with offset.x 10 and
+												// mask width 120 the target X is -130.
+												this.rect.DOAnchorPosX(-this.mask_sizedelta_x - this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
 												this.im_mask.DOFillAmount(1f, 0.5f).SetUpdate(true);
 												this.isexpand = true;
 												break;
@@ -139,7 +142,7 @@ public partial class AdChoices : MonoBehaviour
 												this.isexpand = true;
 												break;
 										case AdChoices.ExpandDirection.BottomToLeft:
-												this.rect.DOAnchorPosX(-this.mask_sizedelta_x + this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
+												this.rect.DOAnchorPosX(-this.mask_sizedelta_x - this.rect_Pos_Offest.x, 0.5f, false).SetUpdate(true);
 												this.im_mask.DOFillAmount(1f, 0.5f).SetUpdate(true);
 												this.isexpand = true;
 												break;

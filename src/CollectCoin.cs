@@ -105,9 +105,8 @@ public class CollectCoin : MonoBehaviour
 		}
         else if (other.name.Contains("Exp")) //Exp:经验
 		{
-			// These tests are not exclusive: a name containing "100" also contains "10", so it
-			// earns 110 here.
-			if (other.name.Contains ("10")) {
+			// A name containing "100" also contains "10", so the 10 test leaves it to the 100 one.
+			if (other.name.Contains ("10") && !other.name.Contains ("100")) {
 				expPlus += 10;
 			}
 			if (other.name.Contains ("15")) {

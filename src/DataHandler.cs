@@ -37,13 +37,15 @@ public class DataHandler : MonoBehaviour
 
 
     /// <summary>
-    /// Migrates the old save into GameDataManager.gameData and PlayRecord.Current. LoadData can
-    /// return null when neither file exists, and any missing Base64 field or too-short
-    /// CollectCounter list makes this throw, so call it only after OldFileCheck returns true.
+    /// Migrates the old save into GameDataManager.gameData and PlayRecord.Current. LoadData
+    /// returns null when neither file exists or a broken save has no backup, and then nothing is
+    /// migrated. Any missing Base64 field or too-short CollectCounter list in the backup makes
+    /// this throw, so call it only after OldFileCheck returns true.
     /// </summary>
     public static void ChangeData()
     {
         variableBank = LoadData();
+        if (variableBank == null) return;
 
 
         GameDataManager.gameData.FirstOpenNormal = variableBank.isFirstGame;
@@ -501,6 +503,8 @@ public class DataHandler : MonoBehaviour
                 }
             }
 
+            // A full row from row 2 on moves on before its next piece, which starts the next row.
+            if (k >= 2 && j == 6) { k++; j = 0; }
             if (k >= 2 && k < 6)
             {
 

@@ -328,11 +328,12 @@ public class EgyptMain : MonoBehaviour
             {
                 LightTimer = 0f;
 
+                Vector3 lastLightPos = Lights[0].transform.localPosition;
                 Lights[0].transform.localPosition = Lights[1].transform.localPosition;
                 Lights[1].transform.localPosition = Lights[2].transform.localPosition;
                 Lights[2].transform.localPosition = FirstLightPos;
 
-                FirstLightPos = Lights[0].transform.localPosition;
+                FirstLightPos = lastLightPos;
             }
         }
         #endregion
@@ -1306,7 +1307,6 @@ public class EgyptMain : MonoBehaviour
         GameObject wall = Walls[i];
         MeshCollider mc = wall.GetComponent<MeshCollider>();
         mc.enabled = true;
-        GameDataManager.Init.CheckAchieve(6, 1);
     }
 
     void DownWall()
@@ -1356,7 +1356,7 @@ public class EgyptMain : MonoBehaviour
         do
         {
             c++;
-            n = UnityEngine.Random.Range(0, EgyptCoinList.Count - 1);
+            n = UnityEngine.Random.Range(0, EgyptCoinList.Count);
 
             if (GameHelper.Init.CloneEquals("EgyptCoin", EgyptCoinList[n].name))
             {
@@ -1386,7 +1386,7 @@ public class EgyptMain : MonoBehaviour
         do
         {
             c++;
-            n = UnityEngine.Random.Range(0, EgyptCoinList.Count - 1);
+            n = UnityEngine.Random.Range(0, EgyptCoinList.Count);
 
             if (GameHelper.Init.CloneEquals("EgyptCoin", EgyptCoinList[n].name))
             {

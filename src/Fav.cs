@@ -112,28 +112,26 @@ public class Fav : MonoBehaviour
         switch (PlayRecord.CurrentMode)
         {
             case 0:                
-                foreach (KeyValuePair<string, int> pair in PlayRecord.Current.MainGameFav)
+                foreach (KeyValuePair<string, int> pair in new List<KeyValuePair<string, int>>(PlayRecord.Current.MainGameFav))
                 {
-                    // Negative saved counts are clamped to zero in the dictionary, but
-                    // ChangeNumber still receives the original negative value from the pair.
+                    // Negative saved counts are clamped to zero, in the dictionary and on the
+                    // label; a copy is walked so the dictionary can change.
                     if (pair.Value < 0)
                     {
                         PlayRecord.Current.MainGameFav[pair.Key] = 0;
                     }
-                    ChangeNumber(pair.Key, pair.Value);
+                    ChangeNumber(pair.Key, Mathf.Max(pair.Value, 0));
                 }
                 break;
 
             case 1:                
-                foreach (KeyValuePair<string, int> pair in PlayRecord.Current.EgyptFav)
+                foreach (KeyValuePair<string, int> pair in new List<KeyValuePair<string, int>>(PlayRecord.Current.EgyptFav))
                 {
                     if (pair.Value < 0)
                     {
-                        // This writes to MainGameFav using the EgyptFav key, so EgyptFav itself is
-                        // left unchanged.
-                        PlayRecord.Current.MainGameFav[pair.Key] = 0;
+                        PlayRecord.Current.EgyptFav[pair.Key] = 0;
                     }
-                    ChangeNumber(pair.Key, pair.Value);
+                    ChangeNumber(pair.Key, Mathf.Max(pair.Value, 0));
                 }
                 break;
         }

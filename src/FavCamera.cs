@@ -91,8 +91,11 @@ public class FavCamera : MonoBehaviour
 					iTween.MoveTo(gameObject, hit.collider.transform.position - new Vector3(0,20,90), 1);
 					RotateTarget = hit.collider.transform;
 					// The prize's starting y angle is saved so it can be spun back to that angle
-					// after the popup closes.
-					TargetValue = hit.transform.eulerAngles.y;
+					// after the popup closes; a prize still spinning back keeps the angle it was
+					// heading for, and leaves the spin-back list.
+					int back = RotateBox.IndexOf(RotateTarget);
+					TargetValue = back >= 0 ? RotateValue[back] : hit.transform.eulerAngles.y;
+					if (back >= 0) RotateBox[back] = null;
 				}
 			}
 		}

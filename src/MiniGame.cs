@@ -393,6 +393,11 @@ public class MiniGame : MonoBehaviour {
 			PlayRecord.MinigameStep = 1;
 			btn_start.SetActive(false);
 			txt_try.text = GameDataManager.gameData.MinigameChance.ToString ();
+			// Starting on the last chance leaves no retry: the gem button takes its place.
+			if (GameDataManager.gameData.MinigameChance <= 0){
+				btn_try.SetActive (false);
+				btn_diamond.SetActive (true);
+			}
 			break;
 		case 4:
 			btn_Card1.SetActive(false);

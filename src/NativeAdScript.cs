@@ -96,6 +96,7 @@ public class NativeAdScript : MonoBehaviour {
 		nativeAd.NativeAdDidFailWithError -= Custom_NativeAdDidFailWithError;
 		nativeAd.NativeAdWillLogImpression -= Custom_NativeAdWillLogImpression;
 		nativeAd.NativeAdDidClick -= Custom_NativeAdDidClick;
+		nativeAd.Dispose();
 	}
 	
 	/// <summary>

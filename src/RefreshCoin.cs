@@ -319,12 +319,13 @@ public class RefreshCoin : MonoBehaviour
                 this.LightTimer = 0f;
                 // Every 0.5 s the three lights shift one slot along a cycle: light0 takes light1's
                 // place, light1 takes light2's, and light2 takes the freed FirstLightPos.
-                // FirstLightPos then stores light0's new spot. The three lights therefore rotate
+                // FirstLightPos then stores light0's old spot. The three lights therefore rotate
                 // between four positions.
+                Vector3 lastLightPos = this.Lights[0].transform.localPosition;
                 this.Lights[0].transform.localPosition = this.Lights[1].transform.localPosition;
                 this.Lights[1].transform.localPosition = this.Lights[2].transform.localPosition;
                 this.Lights[2].transform.localPosition = this.FirstLightPos;
-                this.FirstLightPos = this.Lights[0].transform.localPosition;
+                this.FirstLightPos = lastLightPos;
             }
         }
         //kill and recover
@@ -1117,9 +1118,9 @@ public class RefreshCoin : MonoBehaviour
         {
             tmp++;
             // With integer arguments, Random.Range excludes the upper bound, so the picks run from
-            // 0 to Count-2. The loop tries up to min(Count, 10) times to hit a plain coin and
+            // 0 to Count-1. The loop tries up to min(Count, 10) times to hit a plain coin and
             // otherwise keeps the last pick.
-            _index = UnityEngine.Random.Range(0, CoinList.Count - 1);
+            _index = UnityEngine.Random.Range(0, CoinList.Count);
             if (GameHelper.Init.CloneEquals("Coin", CoinList[_index].name))
             {
                 break;
@@ -1146,7 +1147,7 @@ public class RefreshCoin : MonoBehaviour
             tmp++;
             // The same bounded search as in ChangeSilver is used here: up to 10 random picks
             // looking for a plain coin.
-            _index = UnityEngine.Random.Range(0, CoinList.Count - 1);
+            _index = UnityEngine.Random.Range(0, CoinList.Count);
             if (GameHelper.Init.CloneEquals("Coin", CoinList[_index].name))
             {
                 break;
@@ -1769,7 +1770,7 @@ public class RefreshCoin : MonoBehaviour
                 iTween.ScaleTo(this.ico_done, new Hashtable
 				{
 					{
-						"easyType",
+						"easeType",
 						iTween.EaseType.easeInCubic
 					},
 					{

@@ -308,7 +308,7 @@ public class Slot : MonoBehaviour
 		if (LightRound)
 		{
 			lightIndex += Time.deltaTime * 10;
-			int index = (int)lightIndex % 18;
+			int index = (int)lightIndex % 19;
 			for(int i = 0; i < 19; i++)
 			{
 				BigLight[i].SetActive(false);

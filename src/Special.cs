@@ -162,8 +162,8 @@ public class Special {
     public float FaveGarbageProbability {
         get {
             float _prob;
-            // No mode is passed, so the lookup uses the current mode's collection.
-            int value = GetFavoTotal("Spring");
+            // Spring is always read from the mode 0 collection, so this part applies in every mode.
+            int value = GetFavoTotal("Spring", 0);
             if (value == 0) {
                 _prob = 0;
             }

@@ -46,7 +46,7 @@ public class UnityAdHelper : MonoBehaviour {
 	public bool ShowFullAd () {
 
 		//Show Unity Ad
-		if (Advertisement.IsReady () ) {
+		if (Advertisement.IsReady ("rewardedVideo") ) {
 
 			//Set options
 			ShowOptions so = new ShowOptions();

@@ -34,9 +34,14 @@ public class XmlHelper<T>
     {
         XmlSerializer xs = new XmlSerializer(typeof(T));
         FileStream fs = new FileStream(pXmlizedFile, FileMode.Open);
-        T _config = (T)xs.Deserialize(fs);
-        fs.Close();
-        return _config;
+        try
+        {
+            return (T)xs.Deserialize(fs);
+        }
+        finally
+        {
+            fs.Close();
+        }
     }
     #endregion
 

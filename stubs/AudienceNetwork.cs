@@ -119,6 +119,8 @@ namespace AudienceNetwork
             });
             return true;
         }
+
+        public void Dispose() { ad.disposed = true; }
     }
 
     public class NativeAd

@@ -188,16 +188,15 @@ namespace UnityEngine
         public Vector2 offsetMax { get; set; }
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
-            float p = inset + size / 2f;
             if (edge == Edge.Left || edge == Edge.Right)
             {
                 sizeDelta = new Vector2(size, sizeDelta.y);
-                anchoredPosition = new Vector2(edge == Edge.Left ? p : -p, anchoredPosition.y);
+                anchoredPosition = new Vector2(edge == Edge.Left ? inset + size * pivot.x : -inset - size * (1f - pivot.x), anchoredPosition.y);
             }
             else
             {
                 sizeDelta = new Vector2(sizeDelta.x, size);
-                anchoredPosition = new Vector2(anchoredPosition.x, edge == Edge.Top ? -p : p);
+                anchoredPosition = new Vector2(anchoredPosition.x, edge == Edge.Top ? -inset - size * (1f - pivot.y) : inset + size * pivot.y);
             }
         }
     }

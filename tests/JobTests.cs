@@ -270,10 +270,15 @@ public class JobTests
         Assert.Contains("-- screen (FavScene)", output);
         game.Run("call Fav OnClick 2", "call RefreshCoin OnClick 19", "wait 0.5");
         Image mask = UnityEngine.Object.FindObjectOfType<AdChoices>().transform.Find("mask").GetComponent<Image>();
+        RectTransform rect = mask.transform.parent.GetComponent<RectTransform>();
+        // Folded, it sits its offset in from the right edge; it slides left by the mask's width and back.
+        Assert.Equal(-10, rect.anchoredPosition.x);
         game.Run("call AdChoices OnClick 0", "wait 1");
         Assert.Equal(1, mask.fillAmount);
+        Assert.Equal(-110, rect.anchoredPosition.x);
         game.Run("wait 2.5");
         Assert.Equal(0, mask.fillAmount);
+        Assert.Equal(-10, rect.anchoredPosition.x);
     }
 
     [Fact]
@@ -290,7 +295,9 @@ public class JobTests
     {
         Game game = Game.Start();
         PlayRecord.Current.MainGameFav["Gift1"] = 12;
+        PlayRecord.Current.MainGameFav["Gift2"] = -3;
         string output = game.Run("scene FavScene", "frames 30");
+        Assert.Equal(0, PlayRecord.Current.MainGameFav["Gift2"]);
         Assert.StartsWith("tNums1", GameObject.Find("go_Gift1").transform.Find("biaoqian/W10:Plane052").GetComponent<Renderer>().material.name);
         Assert.StartsWith("tNums2", GameObject.Find("go_Gift1").transform.Find("biaoqian/W10:Plane051").GetComponent<Renderer>().material.name);
         Assert.StartsWith("puzzle", GameObject.Find("pintu_1").GetComponent<Renderer>().material.name);
@@ -304,6 +311,12 @@ public class JobTests
         Assert.Contains("Alterpopup/AlterMessage: Use it when the wall is up", output);
         Assert.Equal(1, PlayRecord.Current.MainGameFav["HourGlass1"]);
         Assert.Contains("-- screen (MiniGame)", game.Run("call Fav OnClick 5", "frames 30", "tap 240 286", "show"));
+        // The Egypt screen clamps a negative count in its own collection.
+        PlayRecord.CurrentMode = MODE.EGYPT;
+        PlayRecord.Current.EgyptFav["EGift2"] = -2;
+        game.Run("scene EgyptFavScene", "frames 30");
+        Assert.Equal(0, PlayRecord.Current.EgyptFav["EGift2"]);
+        Assert.False(PlayRecord.Current.MainGameFav.ContainsKey("EGift2"));
     }
 
     [Fact]
@@ -335,6 +348,9 @@ public class JobTests
         // Two tries spend the last chances; then only the gem button is left.
         Assert.Equal(new[] { "btn_diamond" }, Game.Panels(game.Run("call MiniGame OnClick 6", "wait 4", "call MiniGame OnClick 4", "wait 3", "call MiniGame OnClick 6", "show")));
         Assert.Contains("-- screen (FavScene)", game.Run("call MiniGame OnClick 2", "show"));
+        // Starting on the last chance leaves only the gem button.
+        Data.MinigameChance = 1;
+        Assert.Equal(new[] { "btn_diamond" }, Game.Panels(game.Run("scene MiniGame", "call MiniGame OnClick 3", "show")));
     }
 
     [Fact]

@@ -86,6 +86,10 @@ public class RuleTests
         Assert.Equal(8, Special.Current.GetFavoTotal(0));
         SetAll(classic, "HourGlass", 9);
         Assert.Equal(5, Special.Current.WallOvertime);
+        // On the Egypt board the ESprings count once, beside the classic Springs (none here).
+        SetAll(PlayRecord.Current.EgyptFav, "ESpring", 1);
+        PlayRecord.CurrentMode = MODE.EGYPT;
+        Assert.Equal(0.1f, Special.Current.FaveGarbageProbability, 3);
     }
 
     [Fact]
@@ -272,7 +276,7 @@ public class RuleTests
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(Convert.ToString(value, CultureInfo.CurrentCulture)));
     }
 
-    static void WriteOldSave(string file, int coins)
+    static void WriteOldSave(string file, int coins, int plainCoins = 1)
     {
         DataVariableBank bank = new DataVariableBank
         {
@@ -282,7 +286,7 @@ public class RuleTests
             CoinTaskCounter = Base64(12), ExpTaskCounter = Base64(20), PlayCounter = Base64(3),
             CollectCounter = Enumerable.Range(0, 57).Select(i => Base64(i == 21 ? 2 : 0)).ToList(),
             TaskDateTime = Base64(DateTime.Now.AddDays(-2)), TaskType = Base64("wall"), GivenTaskDate = Base64(DateTime.Now),
-            coinConfig = new[] { "Coin_Def", "Coin_Silver", "Coin_Unknown", "SpringB" }.Select(n => new DataRewardConfig { Name = Base64(n) }).ToList(),
+            coinConfig = Enumerable.Repeat("Coin_Def", plainCoins).Concat(new[] { "Coin_Silver", "Coin_Unknown", "SpringB" }).Select(n => new DataRewardConfig { Name = Base64(n) }).ToList(),
             wallConfigs = new List<DataWallConfig> { new DataWallConfig { wallName = Base64("LeftBack"), waitTime = Base64(5) } }
         };
         using (StreamWriter writer = new StreamWriter(Path.Combine(Game.SaveFolder, file)))
@@ -310,6 +314,12 @@ public class RuleTests
         Assert.Contains("board: Coin x1, SilverCoin x1, Spring2 x1", output);
         Game.Restart();
         Assert.Equal(123, Data.OwnCoins);
+        // Pieces past the second full row of six each get their place.
+        Game.Start();
+        WriteOldSave("CoinPush.xml", 5, 16);
+        Game.Restart();
+        Assert.Equal(18, Data.NormalGame.Count);
+        Assert.DoesNotContain(Data.NormalGame, s => s.position == Vector3.zero);
     }
 
     [Fact]
@@ -412,8 +422,7 @@ public class RuleTests
         Game.Camera.SendMessage("BigCoin", Vector3.zero);
         Game.Camera.SendMessage("Coin_Wall_ALL", Vector3.zero);
         game.Run("enter CollectCoin Exp100");
-        // "Exp100" also holds "10", so it pays 110.
-        Assert.Equal(110, Data.PlayerExp);
+        Assert.Equal(100, Data.PlayerExp);
         Assert.Equal(1, Data.PlayerGift);
         game.Run("wait 3.1", "enter CollectCoin BigCoin");
         Assert.InRange(Data.OwnCoins, 65, 69);
