@@ -132,7 +132,7 @@ public class Config
     public static readonly List<AchieveInfo> AchieveInfos = new List<AchieveInfo>()
     {
         new AchieveInfo("Time Killer","{0} hours played in total",50,50,AchieveType.TimeKiller),
-        new AchieveInfo("Really Like","A board game lasts for {0}",50,WallMoveSpeed,AchieveType.ReallyLike),
+        new AchieveInfo("Really Like","A board game lasts for {0}",50,30,AchieveType.ReallyLike),
         new AchieveInfo("Rich Man","Get a total of {0} coins by pushing",50,30000,AchieveType.BeRich),
         new AchieveInfo("On a Roll","Get {0} coins by one push",50,15,AchieveType.GoldFinger),
         new AchieveInfo("Coin Archive","Use a total of {0} coins",50,10000,AchieveType.CoinArchieve),
@@ -179,17 +179,13 @@ public class Config
             _jigsawlist = value;
         }
     }
-    /// <summary>
-    /// These frequencies reuse unrelated constants: 30, 10, 150 and 250 here, so editing those
-    /// constants shifts drop timing.
-    /// </summary>
-    public static int Silver_Frequency = WallMoveSpeed; 
-    public static int Silver_Offset = HourGlassTime;     
+    public static int Silver_Frequency = 30; 
+    public static int Silver_Offset = 10;     
     public static int Prop_Frequency = 80; 
     public static int Prop_Offset = 40; 
-    public static int Favo_Frequency = ShockNeedCoins;
+    public static int Favo_Frequency = 150;
     public static int Favo_Offset = 110;
-    public static int Jigsaw_Frequency = WallNeedCoins;
+    public static int Jigsaw_Frequency = 250;
     public static int Jigsaw_Offset = 75;
 
     public static bool HourglassUsable = false;        //使用小金币道具
@@ -218,13 +214,12 @@ public class Config
 	};
     #region 物品列表
     /// <summary>
-    /// Each drop table covers 0 to 149 with no gaps, so a roll must be drawn in that range;
-    /// CandidateLevel11 uses WallMoveSpeed (30) as a bound and the others use HourGlassTime (10).
+    /// Each drop table covers 0 to 149 with no gaps, so a roll must be drawn in that range.
     /// </summary>
     public static readonly CandidatePair[] CandidateLevel11 = new CandidatePair[]
     {
         new CandidatePair() { Value = "Coin_Exp_10", Min = 0, Max = 29},
-        new CandidatePair { Value = "Coin_Exp_15", Min =WallMoveSpeed, Max = 49},
+        new CandidatePair { Value = "Coin_Exp_15", Min =30, Max = 49},
         new CandidatePair() { Value = "Coin_Exp_30", Min = 50, Max = 69 },
         new CandidatePair() { Value = "Coin_Wall_ALL", Min = 70, Max = 79 },
         new CandidatePair() { Value = "Coin_Wall_Back", Min = 80, Max = 89 },
@@ -237,7 +232,7 @@ public class Config
     public static readonly CandidatePair[] CandidateLevel16 = new CandidatePair[]
     {
         new CandidatePair() { Value = "Coin_Exp_10", Min = 0, Max = 9},
-        new CandidatePair {Value = "Coin_Exp_15", Min =HourGlassTime, Max = 24},
+        new CandidatePair {Value = "Coin_Exp_15", Min =10, Max = 24},
         new CandidatePair() { Value = "Coin_Exp_30", Min = 25, Max = 39 },
         new CandidatePair() { Value = "Coin_Exp_50", Min = 40, Max = 54 },
         new CandidatePair() { Value = "Coin_Exp_70", Min = 55, Max = 69 },
@@ -252,7 +247,7 @@ public class Config
     public static readonly CandidatePair[] CandidateLevel20 = new CandidatePair[]
     {
         new CandidatePair() { Value = "Coin_Exp_10", Min = 0, Max = 9},
-        new CandidatePair {Value = "Coin_Exp_15", Min =HourGlassTime, Max = 24},
+        new CandidatePair {Value = "Coin_Exp_15", Min =10, Max = 24},
         new CandidatePair() { Value = "Coin_Exp_30", Min = 25, Max = 39 },
         new CandidatePair() { Value = "Coin_Exp_50", Min = 40, Max = 54 },
         new CandidatePair() { Value = "Coin_Exp_70", Min = 55, Max = 69 },
@@ -281,15 +276,14 @@ public class Config
         new CandidatePair() { Value = "Coin_Random", Min = 135, Max = 149 }
     };
     /// <summary>
-    /// Covers 0 to 359 contiguously; bounds must stay adjacent when entries change. Gift4 starts at
-    /// WallMoveSpeed (30).
+    /// Covers 0 to 359 contiguously; bounds must stay adjacent when entries change.
     /// </summary>
     public static readonly CandidatePair[] CandidateFavo = new CandidatePair[]
     {
         new CandidatePair() { Value = "Gift1", Min = 0, Max = 8},
         new CandidatePair() { Value = "Gift2", Min = 9, Max = 19 },
         new CandidatePair() { Value = "Gift3", Min = 20, Max = 29 },
-        new CandidatePair() { Value = "Gift4", Min = WallMoveSpeed, Max = 40 },
+        new CandidatePair() { Value = "Gift4", Min = 30, Max = 40 },
         new CandidatePair() { Value = "Key1", Min = 41, Max = 50 },
         new CandidatePair() { Value = "Key2", Min = 51, Max = 55 },
         new CandidatePair() { Value = "Key3", Min = 56, Max = 67 },
