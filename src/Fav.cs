@@ -72,7 +72,7 @@ public class Fav : MonoBehaviour
         // In mode 1 the combo images and labels are looked up and hidden here, because
         // GameObject.Find cannot find them once they are inactive. In mode 0 these fields stay
         // null and are only touched in mode 1 paths.
-        if (PlayRecord.CurrentMode == 1)
+        if (PlayRecord.CurrentMode == MODE.EGYPT)
         {
             g = GameObject.Find("kind1");
             g.SetActive(false);
@@ -93,7 +93,7 @@ public class Fav : MonoBehaviour
         txt_price = g.GetComponent<Text> ();
         g = GameObject.Find ("Text_func");
         txt_func = g.GetComponent<Text> ();
-        if (PlayRecord.CurrentMode == 1)
+        if (PlayRecord.CurrentMode == MODE.EGYPT)
         {
             g = GameObject.Find("lb_addchar");
             g.SetActive(false);
@@ -111,7 +111,7 @@ public class Fav : MonoBehaviour
 
         switch (PlayRecord.CurrentMode)
         {
-            case 0:                
+            case MODE.CLASSIC:                
                 foreach (KeyValuePair<string, int> pair in new List<KeyValuePair<string, int>>(PlayRecord.Current.MainGameFav))
                 {
                     // Negative saved counts are clamped to zero, in the dictionary and on the
@@ -124,7 +124,7 @@ public class Fav : MonoBehaviour
                 }
                 break;
 
-            case 1:                
+            case MODE.EGYPT:                
                 foreach (KeyValuePair<string, int> pair in new List<KeyValuePair<string, int>>(PlayRecord.Current.EgyptFav))
                 {
                     if (pair.Value < 0)
@@ -158,11 +158,11 @@ public class Fav : MonoBehaviour
                 if (ADController.Init.IsFullActive) {
                     return;
                 }
-                if (PlayRecord.CurrentMode == 0)
+                if (PlayRecord.CurrentMode == MODE.CLASSIC)
                 {
                     OnClick(2);
                 }
-                else if (PlayRecord.CurrentMode == 1)
+                else if (PlayRecord.CurrentMode == MODE.EGYPT)
                 {
                     OnClick(3);
                 }
@@ -360,7 +360,7 @@ public class Fav : MonoBehaviour
     {
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 PlayRecord.Current.MainGameFav[CurrentPs.OriginName]--;
                 if (PlayRecord.Current.MainGameFav[CurrentPs.OriginName] < 0)
                 {
@@ -368,7 +368,7 @@ public class Fav : MonoBehaviour
                 }
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 PlayRecord.Current.EgyptFav["E" + CurrentPs.OriginName]--;
                 if (PlayRecord.Current.EgyptFav["E" + CurrentPs.OriginName] < 0)
                 {
@@ -387,7 +387,7 @@ public class Fav : MonoBehaviour
     private void ChangeNumber(string name, int count)
     {
         GameObject G, G_t;
-        if (PlayRecord.CurrentMode == 0)
+        if (PlayRecord.CurrentMode == MODE.CLASSIC)
         {
             G = GameObject.Find(string.Format("go_{0}", name));
             G_t = G.transform.Find(name).gameObject;//box
@@ -410,7 +410,7 @@ public class Fav : MonoBehaviour
 
         switch (PlayRecord.CurrentMode)
         {
-            case 0:                
+            case MODE.CLASSIC:                
                  if (count > 0)
                  {
                      // Material name is the name without its last character, lower-cased, plus "_"
@@ -424,7 +424,7 @@ public class Fav : MonoBehaviour
                  }
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 if (count > 0)
                 {
                     // In mode 1, name still includes the "E", so the lower-cased prefix starts
@@ -453,11 +453,11 @@ public class Fav : MonoBehaviour
 		txt_title.text=CurrentPs.showName.ToString()+"  x"+CurrentPs.Count;
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 Kind.sprite = Resources.Load("Textures/GameplayScreen/prizecollected/" + CurrentPs.RawName, typeof(Sprite)) as Sprite;
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 // Combo prizes show the Egypt sprite next to the main-game sprite, with ComCount
                 // shown as "[n]".
                 if (CurrentPs.IsCom)
@@ -495,14 +495,14 @@ public class Fav : MonoBehaviour
     {
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 foreach (KeyValuePair<string, int> pair in PlayRecord.Current.MainGameFav)
                 {
                     ChangeNumber(pair.Key, pair.Value);
                 }
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 foreach (KeyValuePair<string, int> pair in PlayRecord.Current.EgyptFav)
                 {
                     ChangeNumber(pair.Key, pair.Value);
@@ -519,7 +519,7 @@ public class Fav : MonoBehaviour
 
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 // These are substring checks tried in order, so the first matching word wins. Any
                 // unmatched name falls to the final branch.
                 if (ps.showName.Contains("Gift"))
@@ -547,7 +547,7 @@ public class Fav : MonoBehaviour
                 }
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 if (ps.showName.Contains("Gift"))
                 {
                     ps.showName = "Caddy";
@@ -615,7 +615,7 @@ public class Fav : MonoBehaviour
 
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 // OriginName must be a key that exists in MainGameFav (mode 0) or, with the "E"
                 // prefix, in EgyptFav (mode 1); the dictionary indexer throws for a missing key.
                 ps.Count = PlayRecord.Current.MainGameFav[ps.OriginName];
@@ -679,7 +679,7 @@ public class Fav : MonoBehaviour
                 }
                 break;
 
-            case 1:
+            case MODE.EGYPT:
                 ps.Count = PlayRecord.Current.EgyptFav["E" + ps.OriginName];
                 switch (ps.showName)
                 {

@@ -9,15 +9,6 @@ public class GameHelper
     public static readonly GameHelper Init = new GameHelper();
 
     /// <summary>
-    /// The board modes, as PlayRecord.CurrentMode holds them.
-    /// </summary>
-    public enum CoinType
-    {
-        Normal,
-        Egypt
-    }
-
-    /// <summary>
     /// Waits in real time, so it also ends while Time.timeScale is 0.
     /// </summary>
     public IEnumerator WaitForRealSeconds(float seconds)

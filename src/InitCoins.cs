@@ -60,13 +60,13 @@ public class InitCoins : MonoBehaviour
         bool FirstOpenGame = false;
         switch (PlayRecord.CurrentMode)
         {
-            case 0:
+            case MODE.CLASSIC:
                 // The first-open flag is read and then cleared, so the next entry takes the
                 // restore path.
                 FirstOpenGame = GameDataManager.gameData.FirstOpenNormal;
                 GameDataManager.gameData.FirstOpenNormal = false;
                 break;
-            case 1:
+            case MODE.EGYPT:
                 FirstOpenGame = GameDataManager.gameData.FirstOpenEgypt;
                 break;
         }
@@ -106,13 +106,13 @@ public class InitCoins : MonoBehaviour
         {
             switch (PlayRecord.CurrentMode)
             {
-                case 0:
+                case MODE.CLASSIC:
                     foreach (Stuff stuff in GameDataManager.gameData.NormalGame)
                     {
                         this.SendMessage("ResetCoin", stuff);
                     }
                     break;
-                case 1:
+                case MODE.EGYPT:
                     foreach (Stuff stuff in GameDataManager.gameData.EgyptGame)
                     {
                         this.SendMessage("ResetCoin", stuff);

@@ -377,9 +377,9 @@ public class MiniGame : MonoBehaviour {
 			switch (PlayRecord.CurrentMode)
 			{
 			// Any CurrentMode other than 0 or 1 leaves the scene loaded.
-			case 0: Application.LoadLevel("FavScene");
+			case MODE.CLASSIC: Application.LoadLevel("FavScene");
 				break;
-			case 1: Application.LoadLevel("EgyptFavScene");
+			case MODE.EGYPT: Application.LoadLevel("EgyptFavScene");
 				break;
 			}
 			break;

@@ -25,11 +25,11 @@ public class MissCoins : MonoBehaviour {
 		}
 		// The object is destroyed only when it was held in the list for the current mode, so
 		// anything not in that list survives the trigger.
-		if (PlayRecord.CurrentMode == 0) {
+		if (PlayRecord.CurrentMode == MODE.CLASSIC) {
 			if (RefreshCoin.CoinList.Remove (other.gameObject))
 					Destroy (other.gameObject);
 				
-		} else if(PlayRecord.CurrentMode == 1)
+		} else if(PlayRecord.CurrentMode == MODE.EGYPT)
 		{
 			if (EgyptMain.EgyptCoinList.Remove (other.gameObject))
 				Destroy (other.gameObject);

@@ -614,7 +614,7 @@ public class Slot : MonoBehaviour
 				Popup.SetActive(false);
 				break;
 			case 2://这里继续游戏
-                if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal)
+                if (PlayRecord.CurrentMode == MODE.CLASSIC)
                 {
                     Application.LoadLevel("MainGame");
                 }

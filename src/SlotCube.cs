@@ -4,8 +4,8 @@ public class SlotCube : MonoBehaviour
 {
 	private void OnTriggerEnter(Collider other)
 	{
-		if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal && GameHelper.Init.CloneEquals("Coin", other.name)
-			|| PlayRecord.CurrentMode == (int)GameHelper.CoinType.Egypt && GameHelper.Init.CloneEquals("EgyptCoin", other.name))
+		if (PlayRecord.CurrentMode == MODE.CLASSIC && GameHelper.Init.CloneEquals("Coin", other.name)
+			|| PlayRecord.CurrentMode == MODE.EGYPT && GameHelper.Init.CloneEquals("EgyptCoin", other.name))
 		{
 			if (GameDataManager.gameData.GetSlotCount < 10)
 			{

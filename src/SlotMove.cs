@@ -7,7 +7,7 @@ public class SlotMove : MonoBehaviour
 
 	private void Start()
 	{
-		if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal)
+		if (PlayRecord.CurrentMode == MODE.CLASSIC)
 		{
 			if (GameDataManager.gameData.SlotPosition == Vector3.zero)
 			{
@@ -32,7 +32,7 @@ public class SlotMove : MonoBehaviour
 	}
 	private void Update()
 	{
-		if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal)
+		if (PlayRecord.CurrentMode == MODE.CLASSIC)
 		{
 			if (GameDataManager.gameData.IsSlotMoveLeft)
 			{
@@ -89,7 +89,7 @@ public class SlotMove : MonoBehaviour
 	}
 	private void OnDestroy()
 	{
-		if (PlayRecord.CurrentMode == (int)GameHelper.CoinType.Normal)
+		if (PlayRecord.CurrentMode == MODE.CLASSIC)
 		{
 			GameDataManager.gameData.SlotPosition = this.transform.position;
 		}

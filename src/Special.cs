@@ -53,10 +53,10 @@ public class Special {
         get {
             int _second = 0;
             switch (PlayRecord.CurrentMode) {
-                case 0:
+                case MODE.CLASSIC:
                     _second = GetFavoTotal("HourGlass", 0) > 5 ? 5 : GetFavoTotal("HourGlass");
                     break;
-                case 1:
+                case MODE.EGYPT:
                     _second = GetFavoTotal("EHourGlass",1) > 8? 8 : GetFavoTotal("EHourGlass",1);
                     break;
                 default:
@@ -74,10 +74,10 @@ public class Special {
         get {
             float _second = 0;
             switch (PlayRecord.CurrentMode) {
-                case 0:
+                case MODE.CLASSIC:
                     _second = GetFavoTotal("Clock", 0) >= 1 ? 0.23333333f : 0;
                     break;
-                case 1:
+                case MODE.EGYPT:
                     // 5*count is an integer, then divided as float. 1 EClock gives 0.1667, 2 or
                     // more gives 0.3, so the reload is 2.2.
                     _second = GetFavoTotal("EClock",1) >= 2 ? 0.3f : 5*GetFavoTotal("EClock",1)/30f;
@@ -98,10 +98,10 @@ public class Special {
         get {
             int _second = 0;
             switch (PlayRecord.CurrentMode) {
-                case 0:
+                case MODE.CLASSIC:
                     _second = GetFavoTotal("Crown", 0) >= 1 ? 1 : 0;
                     break;
-                case 1:
+                case MODE.EGYPT:
                     _second = GetFavoTotal("ECrown",1) >= 2 ? 2 : GetFavoTotal("ECrown",1);
                     break;
                 default:
@@ -116,10 +116,10 @@ public class Special {
         get {
             float _growth = 0;
             switch (PlayRecord.CurrentMode) {
-                case 0:
+                case MODE.CLASSIC:
                     _growth = GetFavoTotal("Apple", 0) >= 1 ? 3.0f : 0;
                     break;
-                case 1:
+                case MODE.EGYPT:
                     _growth = GetFavoTotal("EApple",1) >= 1 ? 3f : 0;
                     break;
                 default:
@@ -143,7 +143,7 @@ public class Special {
                 _prob = value > 3 ? 0.07f : 0.01f + value * 0.02f;
             }
 
-            if (PlayRecord.CurrentMode == 1) {
+            if (PlayRecord.CurrentMode == MODE.EGYPT) {
                 value = GetFavoTotal("EKey", PlayRecord.CurrentMode);
                 if (value == 0) {
                     _prob = _prob;
@@ -173,7 +173,7 @@ public class Special {
             }
 
 
-            if (PlayRecord.CurrentMode == 1) {
+            if (PlayRecord.CurrentMode == MODE.EGYPT) {
                 value = GetFavoTotal("ESpring");
                 if (value == 0) {
                     _prob = _prob;
@@ -192,10 +192,10 @@ public class Special {
         get {
             int _count = 0;
             switch (PlayRecord.CurrentMode) {
-                case 0:
+                case MODE.CLASSIC:
                     _count = GetFavoTotal("Diamond",0) >= 2 ? 2 : GetFavoTotal("Diamond",0);
                     break;
-                case 1:
+                case MODE.EGYPT:
                     _count = GetFavoTotal("EDiamond",1) >= 3 ? 3 : GetFavoTotal("EDiamond",1);
                     break;
                 default:
@@ -203,7 +203,7 @@ public class Special {
             }
 
             // Base of 4 coins, plus up to 2 in mode 0 or 3 in mode 1.
-            return 4 + _count;
+            return Config.CoinRainCount + _count;
         }
     }
 
@@ -213,7 +213,7 @@ public class Special {
             // most, 8, gives 100. None gives 60.
             int value =( GetFavoTotal("Chest", 0) > 6 ? 6 : GetFavoTotal("Chest", 0)) + (GetFavoTotal("EChest",1)>2?2:GetFavoTotal("EChest",1));
             value *= 5;
-            value += 60;
+            value += Config.UpLimitCoin;
             return value;
         }
     }
@@ -223,7 +223,7 @@ public class Special {
             int value = 0;
             value = (GetFavoTotal("Gift", 0) >= 3 ? 3 : GetFavoTotal("Gift", 0)) + (GetFavoTotal("EGift",1)>=2?2:GetFavoTotal("EGift",1));
             // Interval range is 4 to 9.
-            value = 9 - value;
+            value = Config.OfflinePdtCoinTime - value;
             return value;
         }
     }
