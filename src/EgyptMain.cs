@@ -400,7 +400,7 @@ public class EgyptMain : MonoBehaviour
                 {
                     if (wall.transform.position.y < -0.5f)
                     {
-                        wall.transform.Translate(new Vector3(0, 30 * Time.deltaTime, 0));
+                        wall.transform.Translate(new Vector3(0, Config.WallMoveSpeed * Time.deltaTime, 0));
                     }
                     else
                     {
@@ -431,7 +431,7 @@ public class EgyptMain : MonoBehaviour
                 {
                     if (wall.transform.position.y > -58.7f)
                     {
-                        wall.transform.Translate(new Vector3(0, -30 * Time.deltaTime, 0));
+                        wall.transform.Translate(new Vector3(0, -Config.WallMoveSpeed * Time.deltaTime, 0));
                     }
                     else
                     {
@@ -544,11 +544,11 @@ public class EgyptMain : MonoBehaviour
             }
             if (PopCDWall)
             {
-                CDTime.text = (250 - GameDataManager.gameData.EWall_CD).ToString();
+                CDTime.text = (Config.WallNeedCoins - GameDataManager.gameData.EWall_CD).ToString();
             }
             else
             {
-                CDTime.text = (150 - GameDataManager.gameData.EShock_CD).ToString();
+                CDTime.text = (Config.ShockNeedCoins - GameDataManager.gameData.EShock_CD).ToString();
             }
         }
         #endregion
@@ -744,7 +744,7 @@ public class EgyptMain : MonoBehaviour
                     AchieveCount.text = GameDataManager.Init.AchieveCount.ToString();
                 }
 
-                if (GameDataManager.Init.AchieveIndex >= 0 && GameDataManager.Init.AchieveIndex < 18)
+                if (GameDataManager.Init.AchieveIndex >= 0 && GameDataManager.Init.AchieveIndex < Config.AchieveCount)
                 {
                     if (OnAchieved != null)
                     {
@@ -956,7 +956,7 @@ public class EgyptMain : MonoBehaviour
         switch (i)
         {
             case (int)ClickType.WallCD:
-            if (!isRiseWall && GameDataManager.gameData.EWall_CD >= 250)
+            if (!isRiseWall && GameDataManager.gameData.EWall_CD >= Config.WallNeedCoins)
             {
                 GameDataManager.Init.CheckAchieve(6, 1);
                 for (int j = 0; j < walls_count; j++)
@@ -964,7 +964,7 @@ public class EgyptMain : MonoBehaviour
                     RiseWall(j);
                 }
 
-                GameDataManager.gameData.EWall_CD -= 250;
+                GameDataManager.gameData.EWall_CD -= Config.WallNeedCoins;
                 CheckWallShock();
                 if (GameDataManager.gameData.TaskType == TaskType.wall && !PlayRecord.Current.getTodayMossion())
                 {
@@ -974,11 +974,11 @@ public class EgyptMain : MonoBehaviour
             break;
 
             case (int)ClickType.ShockCD:
-            if (GameDataManager.gameData.EShock_CD >= 150)
+            if (GameDataManager.gameData.EShock_CD >= Config.ShockNeedCoins)
             {
                 ShockCoins();
 
-                GameDataManager.gameData.EShock_CD -= 150;
+                GameDataManager.gameData.EShock_CD -= Config.ShockNeedCoins;
                 CheckWallShock();
                 if (GameDataManager.gameData.TaskType == TaskType.shock && !PlayRecord.Current.getTodayMossion())
                 {
@@ -1052,13 +1052,13 @@ public class EgyptMain : MonoBehaviour
             GameDataManager.Init.ChangeCoin(-CurrentPrice, "normal");
             if (PopCDWall)
             {
-                GameDataManager.gameData.EWall_CD = 250;
+                GameDataManager.gameData.EWall_CD = Config.WallNeedCoins;
                 CheckWallShock();
                 GameDataManager.gameData.BuyWallInDay++;
             }
             else
             {
-                GameDataManager.gameData.EShock_CD = 150;
+                GameDataManager.gameData.EShock_CD = Config.ShockNeedCoins;
                 CheckWallShock();
                 GameDataManager.gameData.BuyShockInDay++;
             }
@@ -1098,11 +1098,11 @@ public class EgyptMain : MonoBehaviour
                 {
                     vector = new Vector3(-offset_x, offset_y, vector.z);
                 }
-                if (GameDataManager.gameData.EWall_CD < 250)
+                if (GameDataManager.gameData.EWall_CD < Config.WallNeedCoins)
                 {
                     GameDataManager.gameData.EWall_CD += 1;
                 }
-                if (GameDataManager.gameData.EShock_CD < 150)
+                if (GameDataManager.gameData.EShock_CD < Config.ShockNeedCoins)
                 {
                     GameDataManager.gameData.EShock_CD += 1;
                 }
@@ -1233,7 +1233,7 @@ public class EgyptMain : MonoBehaviour
 
     private void CheckWallShock()
     {
-        if (GameDataManager.gameData.EShock_CD >= 150)
+        if (GameDataManager.gameData.EShock_CD >= Config.ShockNeedCoins)
         {
             CD1.SetActive(false);
             btn_cd1.SetActive(false);
@@ -1244,9 +1244,9 @@ public class EgyptMain : MonoBehaviour
             CD1.SetActive(true);
             btn_cd1.SetActive(true);
             im_shock_shine.SetActive(false);
-            CD_image1.fillAmount = (float)(150 - GameDataManager.gameData.EShock_CD) / 150f;
+            CD_image1.fillAmount = (float)(Config.ShockNeedCoins - GameDataManager.gameData.EShock_CD) / Config.ShockNeedCoins;
         }
-        if (GameDataManager.gameData.EWall_CD >= 250)
+        if (GameDataManager.gameData.EWall_CD >= Config.WallNeedCoins)
         {
             CD2.SetActive(false);
             btn_cd2.SetActive(false);
@@ -1257,7 +1257,7 @@ public class EgyptMain : MonoBehaviour
             CD2.SetActive(true);
             btn_cd2.SetActive(true);
             im_wall_shine.SetActive(false);
-            CD_image2.fillAmount = (float)(250 - GameDataManager.gameData.EWall_CD) / 250f;
+            CD_image2.fillAmount = (float)(Config.WallNeedCoins - GameDataManager.gameData.EWall_CD) / Config.WallNeedCoins;
         }
     }
 

@@ -173,18 +173,18 @@ public class GameData
         WallUp = new bool[4];
         EWallUp = new bool[4];
         WallStayTime = EWallStayTime = 0;
-        // The Egypt cooldowns start at 250 and 150, the same as WallNeedCoins and ShockNeedCoins.
-        EWall_CD = 250;
-        EShock_CD = 150;
+        // The Egypt wall and shake start charged.
+        EWall_CD = Config.WallNeedCoins;
+        EShock_CD = Config.ShockNeedCoins;
         IsEgyptUnlock = false;
         HasOldData = true;
         IsSlotMoveLeft = true;
         IsESlotMoveLeft = true;
-        // Arrays sized 18 to match Config.AchieveCount; the counter fields start at zero.
+        // One flag per achievement; the counter fields start at zero.
         PlayerAchieve = new PlayerAchieve
         {
-            IsAchieved = new bool[18],
-            IsGetReward = new bool[18] 
+            IsAchieved = new bool[Config.AchieveCount],
+            IsGetReward = new bool[Config.AchieveCount] 
         };
     }
     

@@ -388,7 +388,7 @@ public class RefreshCoin : MonoBehaviour
             if (im_shock_shine.activeSelf)
                 im_shock_shine.SetActive(false);
             GameDataManager.gameData.Shock_CD -= Time.deltaTime;
-            CD_image1.fillAmount = GameDataManager.gameData.Shock_CD / 300f;
+            CD_image1.fillAmount = GameDataManager.gameData.Shock_CD / Config.Shock_CD_Factor;
         }
         if (GameDataManager.gameData.Wall_CD < 0f)
         {
@@ -404,7 +404,7 @@ public class RefreshCoin : MonoBehaviour
             if (im_wall_shine.activeSelf)
                 im_wall_shine.SetActive(false);
             GameDataManager.gameData.Wall_CD -= Time.deltaTime;
-            CD_image2.fillAmount = GameDataManager.gameData.Wall_CD / 600f;
+            CD_image2.fillAmount = GameDataManager.gameData.Wall_CD / Config.Wall_CD_Factor;
         }
         #endregion
         if (this.PopupCD)
@@ -766,7 +766,7 @@ public class RefreshCoin : MonoBehaviour
                 {
                     if (_go.transform.position.y < 2f)
                     {
-                        _go.transform.Translate(new Vector3(0f, 30f * Time.deltaTime, 0f));
+                        _go.transform.Translate(new Vector3(0f, Config.WallMoveSpeed * Time.deltaTime, 0f));
                     }
                     else
                     {
@@ -795,7 +795,7 @@ public class RefreshCoin : MonoBehaviour
                 {
                     if (_go.transform.position.y > -35f)
                     {
-                        _go.transform.Translate(new Vector3(0f, -30f * Time.deltaTime, 0f));
+                        _go.transform.Translate(new Vector3(0f, -Config.WallMoveSpeed * Time.deltaTime, 0f));
                     }
                     else
                     {
@@ -848,7 +848,7 @@ public class RefreshCoin : MonoBehaviour
                     AchieveCount.transform.parent.gameObject.SetActive(true);
                     AchieveCount.text = GameDataManager.Init.AchieveCount.ToString();
                 }
-                if (GameDataManager.Init.AchieveIndex >= 0 && GameDataManager.Init.AchieveIndex < 18)
+                if (GameDataManager.Init.AchieveIndex >= 0 && GameDataManager.Init.AchieveIndex < Config.AchieveCount)
                 {
                     if (OnAchieved != null)
                         OnAchieved(GameDataManager.Init.AchieveIndex);
@@ -1304,7 +1304,7 @@ public class RefreshCoin : MonoBehaviour
                         this.RiseWall(j);
                     }
                     this.btn_cd2.SetActive(true);
-                    GameDataManager.gameData.Wall_CD = 600f;
+                    GameDataManager.gameData.Wall_CD = Config.Wall_CD_Factor;
                     if (GameDataManager.gameData.TaskType == TaskType.wall && !PlayRecord.Current.getTodayMossion())
                     {
                         CompleteTask();
@@ -1318,9 +1318,9 @@ public class RefreshCoin : MonoBehaviour
                 {
                     this.ShockCoins();
                     this.btn_cd1.SetActive(true);
-                    // 300 s must match the divisor in Update's fillAmount. The fill starts at 1
-                    // and empties as the cooldown runs down. The wall uses 600 s.
-                    GameDataManager.gameData.Shock_CD = 300f;//300
+                    // Update's fillAmount divides by the same factor, so the fill starts at 1 and
+                    // empties as the cooldown runs down.
+                    GameDataManager.gameData.Shock_CD = Config.Shock_CD_Factor;
                     if (GameDataManager.gameData.TaskType == TaskType.shock && !PlayRecord.Current.getTodayMossion())
                     {
                         CompleteTask();

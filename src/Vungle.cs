@@ -119,7 +119,7 @@ public class Vungle : MonoBehaviour
 		{
 				// Polls Unity Ads every 20 seconds while requested, and stops polling once
 				// ADCPlayCount reaches 5.
-				if (this.unityRequest && GameDataManager.gameData.ADCPlayCount < 5)
+				if (this.unityRequest && GameDataManager.gameData.ADCPlayCount < ADScript.UpperLimit)
 				{
 						this.unityWaitTime -= Time.deltaTime;
 						if (this.unityWaitTime <= 0f)
