@@ -794,11 +794,11 @@ public class EgyptMain : MonoBehaviour
             }
             else if (Broke.activeSelf)
             {
-                OnClick(13);
+                OnClick((int)ClickType.CancelBroke);
             }
             else if (Welcome.activeSelf)
             {
-                OnClick(10);
+                OnClick((int)ClickType.Welcome);
             }
             else if (DailyQuest.activeSelf)
             {
@@ -812,11 +812,11 @@ public class EgyptMain : MonoBehaviour
             }
             else if (PopUpCD.activeSelf)
             {
-                OnClick(3);
+                OnClick((int)ClickType.CancelPayCD);
             }
             else if (Tips.activeSelf)
             {
-                OnClick(18);
+                OnClick((int)ClickType.CancelTips);
             }
             else if (achieveScript && achieveScript.gameObject.activeSelf)
             {
@@ -844,7 +844,7 @@ public class EgyptMain : MonoBehaviour
                     return;
                 }
 
-                OnClick(9);
+                OnClick((int)ClickType.Pause);
             }
         }
         #endregion
@@ -1189,7 +1189,7 @@ public class EgyptMain : MonoBehaviour
 
             if (GameDataManager.gameData.TaskType == TaskType.slot)
             {
-                OnClick(8);
+                OnClick((int)ClickType.Slot);
             }
             break;
 
