@@ -10,27 +10,27 @@ public class ADFbNativeFull : MonoBehaviour
 {
 		private void Start()
 		{
-				RectTransform rectTransform = base.GetComponent<RectTransform>();
+				RectTransform rectTransform = GetComponent<RectTransform>();
 				// Zero offsets stretch the window to fill its parent's anchors.
 				rectTransform.offsetMin = new Vector2(0f, 0f);
 				rectTransform.offsetMax = new Vector2(0f, 0f);
-				base.transform.localScale = Vector3.one;
-				Transform transform = base.transform.Find("bg");
-				float y = transform.localPosition.y;
+				transform.localScale = Vector3.one;
+				Transform bg = transform.Find("bg");
+				float y = bg.localPosition.y;
 				// Starts the panel 1280 below and eases it back to its authored Y; unscaled time
 				// so it animates while the game is paused.
-				transform.localPosition = new Vector3(0f, -1280f);
-				transform.DOLocalMoveY(y, 0.6f, false).SetEase(Ease.OutBack).SetUpdate(true);
-				this.noadshow = transform.Find("noadshow").GetComponent<Text>();
-				this.btn = transform.Find("btn");
-				this.btn_frash = transform.Find("btn_frash");
-				this.btn_close = transform.Find("btn_close");
+				bg.localPosition = new Vector3(0f, -1280f);
+				bg.DOLocalMoveY(y, 0.6f, false).SetEase(Ease.OutBack).SetUpdate(true);
+				this.noadshow = bg.Find("noadshow").GetComponent<Text>();
+				this.btn = bg.Find("btn");
+				this.btn_frash = bg.Find("btn_frash");
+				this.btn_close = bg.Find("btn_close");
 				this.btn_close.gameObject.SetActive(false);
 				this.isGetAd = false;
 				this.noadshow.text = "No ad show.";
 				this.noadshow.gameObject.SetActive(false);
 				this.btn.gameObject.SetActive(false);
-				this.adFbNative = base.GetComponent<NativeAdScript>();
+				this.adFbNative = GetComponent<NativeAdScript>();
 				// These callbacks switch between the "No ad show." label and the ad button;
 				// isGetAd becomes true only once the ad cover is finished.
 				this.adFbNative.NativeAdLoadFailed = delegate()
@@ -60,7 +60,7 @@ public class ADFbNativeFull : MonoBehaviour
 								GameDataManager.gameData.PlayerRunGift = GameDataManager.gameData.PlayerGift;
 								GameDataManager.gameData.PlayerGift = 0;
 						}
-						UnityEngine.Object.Destroy(base.gameObject);
+						Destroy(gameObject);
 						break;
 				case 1:
 						break;

@@ -17,7 +17,7 @@ public class AchieveItem : MonoBehaviour
 						// runs.
 						if (this.rect == null)
 						{
-								this.rect = base.GetComponent<RectTransform>();
+								this.rect = GetComponent<RectTransform>();
 						}
 						return this.rect;
 				}
@@ -28,17 +28,17 @@ public class AchieveItem : MonoBehaviour
 				// The achievement type's enum value indexes the IsGetReward and IsAchieved arrays,
 				// so the enum order must match those arrays.
 				this.AchieveIndex = (int)this.AchieveInfo.Type;
-				Text component = base.transform.Find("title").GetComponent<Text>();
-				component.text = this.AchieveInfo.Title;
-				Text component2 = base.transform.Find("desc").GetComponent<Text>();
+				Text title = transform.Find("title").GetComponent<Text>();
+				title.text = this.AchieveInfo.Title;
+				Text desc = transform.Find("desc").GetComponent<Text>();
 				// Desc is a format string whose {0} is filled with Target.
-				component2.text = string.Format(this.AchieveInfo.Desc, this.AchieveInfo.Target);
-				this.bonus = base.transform.Find("coin/count").GetComponent<Text>();
-				this.pgs_bg = base.transform.Find("pgs_bg");
-				Image component3 = base.transform.Find("pgs_bg/pgs").GetComponent<Image>();
-				Text component4 = base.transform.Find("pgs_bg/lb").GetComponent<Text>();
-				this.done = base.transform.Find("done");
-				this.btn_claim = base.transform.Find("btn_claim");
+				desc.text = string.Format(this.AchieveInfo.Desc, this.AchieveInfo.Target);
+				this.bonus = transform.Find("coin/count").GetComponent<Text>();
+				this.pgs_bg = transform.Find("pgs_bg");
+				Image progress = transform.Find("pgs_bg/pgs").GetComponent<Image>();
+				Text progressLabel = transform.Find("pgs_bg/lb").GetComponent<Text>();
+				this.done = transform.Find("done");
+				this.btn_claim = transform.Find("btn_claim");
 				// Claimed takes precedence over achieved; a claimed row shows neither the bonus,
 				// the progress bar nor the button.
 				if (GameDataManager.gameData.PlayerAchieve.IsGetReward[this.AchieveIndex])
@@ -55,7 +55,7 @@ public class AchieveItem : MonoBehaviour
 						// scale.
 						this.btn_claim.DOShakeScale(1.25f, 0.35f, 10, 90f).SetUpdate(true).OnComplete(delegate()
 						{
-								base.transform.localScale = Vector3.one;
+								transform.localScale = Vector3.one;
 						});
 						this.done.gameObject.SetActive(false);
 				}
@@ -68,172 +68,82 @@ public class AchieveItem : MonoBehaviour
 						case AchieveType.TimeKiller:
 								// TotalPlayTime is treated as seconds and Target as hours: 5400 s
 								// with Target 3 gives fill 0.5 and the label "1 / 3".
-								component3.fillAmount = GameDataManager.gameData.PlayerAchieve.TotalPlayTime / 3600f / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										(int)(GameDataManager.gameData.PlayerAchieve.TotalPlayTime / 3600f),
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = GameDataManager.gameData.PlayerAchieve.TotalPlayTime / 3600f / this.AchieveInfo.Target;
+								progressLabel.text = (int)(GameDataManager.gameData.PlayerAchieve.TotalPlayTime / 3600f) + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.ReallyLike:
 								// SimPlayTime is in seconds against a Target in minutes; 90 s with
 								// Target 3 gives fill 0.5 and the label "1 / 3".
-								component3.fillAmount = GameDataManager.gameData.PlayerAchieve.SimPlayTime / 60f / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										(int)(GameDataManager.gameData.PlayerAchieve.SimPlayTime / 60f),
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = GameDataManager.gameData.PlayerAchieve.SimPlayTime / 60f / this.AchieveInfo.Target;
+								progressLabel.text = (int)(GameDataManager.gameData.PlayerAchieve.SimPlayTime / 60f) + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.BeRich:
 								// Count-based types divide progress by Target directly;
 								// Image.fillAmount clamps values above 1.
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetCoinCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.GetCoinCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetCoinCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.GetCoinCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.GoldFinger:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.OncePushCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.OncePushCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.OncePushCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.OncePushCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.CoinArchieve:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalUseCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalUseCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalUseCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalUseCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.BigShot:
-								component3.fillAmount = (float)GameDataManager.gameData.OwnCoins / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.OwnCoins,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.OwnCoins / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.OwnCoins + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.GreatWall:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalWallCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalWallCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalWallCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalWallCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.HardWorking:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalDailyQuestCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalDailyQuestCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalDailyQuestCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalDailyQuestCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.LongArm:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalLongPushCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalLongPushCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalLongPushCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalLongPushCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.SkillsStorm:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetSpecialCoin / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.GetSpecialCoin,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetSpecialCoin / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.GetSpecialCoin + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.LuckySlot:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalSlotCoinsCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalSlotCoinsCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalSlotCoinsCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalSlotCoinsCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.Compulsive:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalFavCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalFavCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalFavCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalFavCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.NotBad:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetFavPkgCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.GetFavPkgCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.GetFavPkgCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.GetFavPkgCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.GodofDozer:
 								// GodofDozer and AboveandBeyond both measure PlayerLevel and
 								// differ only by their Target.
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerLevel / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerLevel,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerLevel / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerLevel + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.AboveandBeyond:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerLevel / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerLevel,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerLevel / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerLevel + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.CoinMaster:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.SoldFavCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.SoldFavCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.SoldFavCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.SoldFavCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.Incurable:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalLostCount / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalLostCount,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalLostCount / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalLostCount + " / " + this.AchieveInfo.Target;
 								break;
 						case AchieveType.ToLayalty:
-								component3.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalRowDays / (float)this.AchieveInfo.Target;
-								component4.text = string.Concat(new object[]
-								{
-										GameDataManager.gameData.PlayerAchieve.TotalRowDays,
-										" / ",
-										this.AchieveInfo.Target
-								});
+								progress.fillAmount = (float)GameDataManager.gameData.PlayerAchieve.TotalRowDays / this.AchieveInfo.Target;
+								progressLabel.text = GameDataManager.gameData.PlayerAchieve.TotalRowDays + " / " + this.AchieveInfo.Target;
 								break;
 						}
 						this.done.gameObject.SetActive(false);
@@ -250,7 +160,7 @@ public class AchieveItem : MonoBehaviour
 				this.btn_claim.gameObject.SetActive(true);
 				this.btn_claim.DOShakeScale(1.25f, 0.35f, 10, 90f).SetUpdate(true).OnComplete(delegate()
 				{
-						base.transform.localScale = Vector3.one;
+						transform.localScale = Vector3.one;
 				});
 		}
 
@@ -272,11 +182,7 @@ public class AchieveItem : MonoBehaviour
 
 		public void OnClick(int index)
 		{
-				int num = index;
-				if (num != 0)
-				{
-				}
-				else
+				if (index == 0)
 				{
 						// Marked claimed before coins are added, so this row's state has already
 						// changed when ChangeCoin runs.
@@ -293,10 +199,8 @@ public class AchieveItem : MonoBehaviour
 						// this object.
 						if (GameDataManager.gameData.isSound)
 						{
-								base.GetComponent<AudioSource>().PlayOneShot(this.ac_Done);
-								return;
+								GetComponent<AudioSource>().PlayOneShot(this.ac_Done);
 						}
-						return;
 				}
 		}
 

@@ -12,7 +12,7 @@ public partial class AdChoices : MonoBehaviour
 		private void Start()
 		{
 				this.transform.localScale = Vector3.one;
-				this.rect = base.GetComponent<RectTransform>();
+				this.rect = GetComponent<RectTransform>();
 				// Captured before any inset call so the original size is what gets reapplied below
 				// and used for the mask offsets.
 				this.rect_sizeDelta = this.rect.sizeDelta;
@@ -24,10 +24,10 @@ public partial class AdChoices : MonoBehaviour
 				// back to 0 when folding.
 				this.im_mask.fillAmount = 0f;
 				this.im_mask.gameObject.SetActive(false);
-				RectTransform component = this.mask.GetComponent<RectTransform>();
+				RectTransform maskRect = this.mask.GetComponent<RectTransform>();
 				// The mask's width is how far the button slides sideways when it expands.
-				this.mask_sizedelta_x = component.sizeDelta.x;
-				this.mask_pos_x = component.anchoredPosition.x;
+				this.mask_sizedelta_x = maskRect.sizeDelta.x;
+				this.mask_pos_x = maskRect.anchoredPosition.x;
 				if (this.isAuto)
 				{
 						switch (this.direction)
@@ -86,9 +86,8 @@ public partial class AdChoices : MonoBehaviour
 		private IEnumerator DelayOnClick(int index)
 		{
 				// Real-time wait keeps the auto-fold working while Time.timeScale is zero.
-				yield return base.StartCoroutine(GameHelper.Init.WaitForRealSeconds(2.5f));
+				yield return StartCoroutine(GameHelper.Init.WaitForRealSeconds(2.5f));
 				this.OnClick(index);
-				yield break;
 		}
 
 		/// <summary>
@@ -106,7 +105,7 @@ public partial class AdChoices : MonoBehaviour
 										// Cancels the pending auto-fold so a manual fold is not
 										// followed by a second toggle that would reopen the
 										// button.
-										base.StopCoroutine(this.coroutine);
+										StopCoroutine(this.coroutine);
 										// Slides back to where Start anchored it: minus the offset
 										// for the right-anchored leftward cases, plus it for the
 										// others; 0.5 s, unscaled time, matching the expand tween.
@@ -155,7 +154,7 @@ public partial class AdChoices : MonoBehaviour
 										// Kept so a manual fold can stop it; the scheduled call
 										// re-enters this method with index 0 and takes the fold
 										// branch.
-										this.coroutine = base.StartCoroutine(this.DelayOnClick(0));
+										this.coroutine = StartCoroutine(this.DelayOnClick(0));
 								}
 						}
 						break;

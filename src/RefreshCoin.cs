@@ -606,7 +606,7 @@ public class RefreshCoin : MonoBehaviour
             }
             PlayRecord.LevelUp = false;
             this.Slider.LongPush = true;
-            GameDataManager.Init.CheckAchieve(8, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(8, 1);
             GameDataManager.Init.CheckAchieve(13);
             GameDataManager.Init.CheckAchieve(14);
             this.LevelupTimer = 3f;
@@ -660,7 +660,7 @@ public class RefreshCoin : MonoBehaviour
 				     },
 				     {
 					    "oncompletetarget",
-					    base.gameObject
+					    gameObject
 				     }
 			    });
                 // The 2 s delay holds the prize at the centre before it flies to the prizes button
@@ -689,7 +689,7 @@ public class RefreshCoin : MonoBehaviour
 				     },
 				     {
 					    "oncompletetarget",
-					    base.gameObject
+					    gameObject
 				     }
 			    });
                 iTween.ScaleTo(this.Prize, new Hashtable
@@ -1069,7 +1069,7 @@ public class RefreshCoin : MonoBehaviour
                 }
                 else
                 {
-                    GameDataManager.Init.CheckAchieve(16, new object[] { 1 });
+                    GameDataManager.Init.CheckAchieve(16, 1);
                 }
             }
         }
@@ -1199,7 +1199,7 @@ public class RefreshCoin : MonoBehaviour
     {
         if (value.Contains("AllWall"))
         {
-            GameDataManager.Init.CheckAchieve(6, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(6, 1);
             for (int i = 0; i < 4; i++)
             {
                 this.RiseWall(i);
@@ -1207,7 +1207,7 @@ public class RefreshCoin : MonoBehaviour
         }
         else if (value.Contains("HalfWall"))
         {
-            GameDataManager.Init.CheckAchieve(6, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(6, 1);
             // This picks 0 or 1, so each pair of walls is equally likely.
             bool _f = UnityEngine.Random.Range(0, 2) % 2 == 0;
             if (_f)
@@ -1223,7 +1223,7 @@ public class RefreshCoin : MonoBehaviour
         }
         else if (value.Contains("SideWall"))
         {
-            GameDataManager.Init.CheckAchieve(6, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(6, 1);
             bool _f = UnityEngine.Random.Range(0, 2) % 2 == 0;
             if (_f)
             {
@@ -1239,7 +1239,7 @@ public class RefreshCoin : MonoBehaviour
         else if (value.Contains("Slider"))
         {
             this.Slider.LongPush = true;
-            GameDataManager.Init.CheckAchieve(8, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(8, 1);
         }
         else if (value.Contains("Blue"))
         {
@@ -1298,7 +1298,7 @@ public class RefreshCoin : MonoBehaviour
                 // sets -1, so the button becomes usable again one frame after buying.
                 if (!this.isRiseWall && GameDataManager.gameData.Wall_CD == 0f)
                 {
-                    GameDataManager.Init.CheckAchieve(6, new object[] { 1 });
+                    GameDataManager.Init.CheckAchieve(6, 1);
                     for (int j = 0; j < 4; j++)
                     {
                         this.RiseWall(j);
@@ -1445,7 +1445,7 @@ public class RefreshCoin : MonoBehaviour
                         _pos = new Vector3(-offset_x, offset_y, _pos.z);
                     }
                     GameDataManager.Init.ChangeCoin(-1, "normal");
-                    GameDataManager.Init.CheckAchieve(4, new object[] { 1 });
+                    GameDataManager.Init.CheckAchieve(4, 1);
                     Special.Current.ResetLoad();
                     GameDataManager.gameData.CoinInHand--;
                     GameDataManager.gameData.InsertCounter++;
@@ -1620,16 +1620,16 @@ public class RefreshCoin : MonoBehaviour
                 PlayRecord.LevelUp = true;
             }
 
-            GameDataManager.Init.CheckAchieve(2, new object[] { 10 });
+            GameDataManager.Init.CheckAchieve(2, 10);
 
-            GameDataManager.Init.CheckAchieve(7, new object[] { 1 });
+            GameDataManager.Init.CheckAchieve(7, 1);
 
             OepnQuest();
         }
     }
     private void LevelupWall(float time)
     {
-        GameDataManager.Init.CheckAchieve(6, new object[] { 1 });
+        GameDataManager.Init.CheckAchieve(6, 1);
         for (int j = 0; j < 4; j++)
         {
             this.RiseWall(j);
@@ -1791,7 +1791,7 @@ public class RefreshCoin : MonoBehaviour
 					},
 					{
 						"oncompletetarget",
-						base.gameObject
+						gameObject
 					},
 					{
 						"ignoretimescale",

@@ -50,7 +50,7 @@ public class UnityAdHelper : MonoBehaviour {
 
 			//Set options
 			ShowOptions so = new ShowOptions();
-			so.resultCallback += new System.Action<ShowResult>(ResultCallback);
+			so.resultCallback += ResultCallback;
 
 			//Show ad
 			Advertisement.Show ("rewardedVideo", so);

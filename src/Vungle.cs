@@ -19,12 +19,12 @@ public class Vungle : MonoBehaviour
 				// one copy receives callbacks.
 				if (Vungle.Init == null)
 				{
-						UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+						DontDestroyOnLoad(gameObject);
 						Vungle.Init = this;
 				}
 				else if (Vungle.Init != this)
 				{
-						UnityEngine.Object.Destroy(base.gameObject);
+						Destroy(gameObject);
 				}
 		}
 
@@ -37,15 +37,7 @@ public class Vungle : MonoBehaviour
 		/// </summary>
 		public void Vungle_onAdFinishedEvent(string obj)
 		{
-				bool result;
-				if (obj == "1")
-				{
-						result = true;
-				}
-				else
-				{
-						result = false;
-				}
+				bool result = obj == "1";
 				if (Vungle.onAdFinishedEvent != null)
 				{
 						Vungle.onAdFinishedEvent(this, new ADEventArgs(result));
@@ -73,17 +65,9 @@ public class Vungle : MonoBehaviour
 				}
 				else
 				{
-						bool flag;
-						if (obj == "1")
-						{
-								flag = true;
-						}
-						else
-						{
-								flag = false;
-						}
+						bool playable = obj == "1";
 						this.videoSource = vs;
-						Vungle.Playable = flag;
+						Vungle.Playable = playable;
 						if (Vungle.Playable)
 						{
 								this.unityRequest = false;
@@ -96,7 +80,7 @@ public class Vungle : MonoBehaviour
 						}
 						if (Vungle.adPlayableEvent != null)
 						{
-								Vungle.adPlayableEvent(this, new ADEventArgs(flag));
+								Vungle.adPlayableEvent(this, new ADEventArgs(playable));
 						}
 				}
 		}
@@ -107,7 +91,7 @@ public class Vungle : MonoBehaviour
 				Vungle.Playable = false;
 				if (this.videoSource == VideoSource.Vungle)
 				{
-						GameHelper.Init.JavaCall("PlayVungle", new object[0]);
+						GameHelper.Init.JavaCall("PlayVungle");
 				}
 				else
 				{
@@ -125,8 +109,8 @@ public class Vungle : MonoBehaviour
 						if (this.unityWaitTime <= 0f)
 						{
 								this.DebugLog("Unity ads Start ");
-								bool flag = UnityAdHelper.Instance.IsReady();
-								this.Vungle_adPlayableEvent((!flag) ? "0" : "1", VideoSource.UnityAds);
+								bool ready = UnityAdHelper.Instance.IsReady();
+								this.Vungle_adPlayableEvent(ready ? "1" : "0", VideoSource.UnityAds);
 								// Reset after each poll, so the first check also comes 20 seconds
 								// after polling begins.
 								this.unityWaitTime = 20f;
