@@ -27,11 +27,11 @@ public class CollectCoin : MonoBehaviour
 	void OnTriggerEnter (Collider other)		//其他碰撞体与该碰撞体碰撞后,获取金币后将碰撞体信息保存进游戏数据
 	{
         // Coins added this pickup; passed to ChangeCoin and the coin achievement even when zero.
-        int HandCD = 0;
+        int coins = 0;
         int expPlus = 0;
 
 		// Screen position of the piece, taken before it is destroyed, for the gift-box effect.
-		Vector3 screenPoint1 = main.GetComponent<Camera>().WorldToScreenPoint (other.transform.position);	
+		Vector3 screenPoint = main.GetComponent<Camera>().WorldToScreenPoint (other.transform.position);	
         if (other.name.Contains("Silver"))   //吸引星
         {
             if (GameDataManager.gameData.isSound)
@@ -39,11 +39,11 @@ public class CollectCoin : MonoBehaviour
                 m_audioSource.PlayOneShot(bigcoinac);
             }
                 // Silver pieces give a fixed 3 coins plus doubled, buff-scaled experience.
-                HandCD += 3;
+                coins += 3;
                 expPlus += 2 * BuffManager.Current.GetExpMultiplier();
                 expPlus += Special.Current.AdditionalExp;
                 
-                main.SendMessage("CollectGiftBox", screenPoint1);
+                main.SendMessage("CollectGiftBox", screenPoint);
                 GameDataManager.gameData.PlayerGift += 1;
                 // Gift count is capped at 5; further pickups still add and then clamp back.
                 GameDataManager.gameData.PlayerGift = Mathf.Min(GameDataManager.gameData.PlayerGift, 5);
@@ -56,7 +56,7 @@ public class CollectCoin : MonoBehaviour
                 m_audioSource.PlayOneShot(bigcoinac);
             }
             // Range with int bounds excludes the upper bound, so this adds 5 to 9 coins.
-            HandCD += UnityEngine.Random.Range(5, 10);
+            coins += UnityEngine.Random.Range(5, 10);
             expPlus += 2;
             expPlus += Special.Current.AdditionalExp;
         }
@@ -67,7 +67,7 @@ public class CollectCoin : MonoBehaviour
             {
                 m_audioSource.PlayOneShot(coinac);
             }
-			HandCD += 1;
+			coins += 1;
 			expPlus += 1;
 
             // The coin task counts down only while today's mission is not yet done; reaching zero
@@ -132,7 +132,7 @@ public class CollectCoin : MonoBehaviour
             }
 
             expPlus += Special.Current.AdditionalExp;                               //碰撞到道具后增加经验
-            main.SendMessage("CollectGiftBox", screenPoint1);
+            main.SendMessage("CollectGiftBox", screenPoint);
 
             GameDataManager.gameData.PlayerGift += 1;
             GameDataManager.gameData.PlayerGift = Mathf.Min(GameDataManager.gameData.PlayerGift, 5);
@@ -141,7 +141,7 @@ public class CollectCoin : MonoBehaviour
         else if (other.name.Contains("Item"))          //特殊道具                   
         {
             
-            main.SendMessage("CollectGiftBox", screenPoint1);
+            main.SendMessage("CollectGiftBox", screenPoint);
             GameDataManager.gameData.PlayerGift += 1;
             GameDataManager.gameData.PlayerGift = Mathf.Min(GameDataManager.gameData.PlayerGift, 5);
 
@@ -186,8 +186,8 @@ public class CollectCoin : MonoBehaviour
 		}
 
         //获取普通金币后,查看是否获够普通金币成就的条件
-		GameDataManager.Init.ChangeCoin (HandCD);
-		GameDataManager.Init.CheckAchieve (3, false, HandCD);
+		GameDataManager.Init.ChangeCoin (coins);
+		GameDataManager.Init.CheckAchieve (3, false, coins);
 
         //游戏中使用该球收集到吸引器或exp球后,查看是否达成特殊球统计成就的条件
         if (other.name.Contains("Exp") || other.name.Contains("Item") || other.name.Contains("Silver") || other.name.Contains("Big"))

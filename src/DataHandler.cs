@@ -712,9 +712,7 @@ public class DataHandler : MonoBehaviour
     /// </summary>
     private static RewardConfig DataConvertToRewardConfig(DataRewardConfig dataRewardConfig)
     {
-        string Name = string.Empty;
-        Name = Encoding.Default.GetString(System.Convert.FromBase64String(dataRewardConfig.Name));
-        return new RewardConfig{ Name = Name };
+        return new RewardConfig{ Name = Encoding.Default.GetString(System.Convert.FromBase64String(dataRewardConfig.Name)) };
     }
 
     private static WallConfig DataConvertToWallConfig(DataWallConfig item)

@@ -172,7 +172,7 @@ public class EgyptMain : MonoBehaviour
             Lights[i] = btn_slot.transform.FindChild("light" + (i + 1)).GetComponent<Image>();
             Lights[i].gameObject.SetActive(false);
         }
-        btn_on.fillAmount = (float)GameDataManager.gameData.GetSlotCount / 10f;
+        btn_on.fillAmount = GameDataManager.gameData.GetSlotCount / 10f;
         btn_txt.text = GameDataManager.gameData.GetSlotCount + "/" + 10;
         GameDataManager.gameData.SlotCountChange = true;
         slot_guang = GameObject.Find("guang");
@@ -304,7 +304,7 @@ public class EgyptMain : MonoBehaviour
                 Lights[2].gameObject.SetActive(true);
                 btn_slot.interactable = true;
             }
-            btn_on.fillAmount = (float)GameDataManager.gameData.GetSlotCount / 10f;
+            btn_on.fillAmount = GameDataManager.gameData.GetSlotCount / 10f;
             btn_txt.text = GameDataManager.gameData.GetSlotCount + "/" + 10;
 
             if (!is_slot_animal)
@@ -1686,7 +1686,7 @@ public class EgyptMain : MonoBehaviour
             else
             {
                 int random_num = UnityEngine.Random.Range(0, 10000);
-                int Percent = (int)((float)10000 * Special.Current.FaveGarbageProbability);
+                int Percent = (int)(10000 * Special.Current.FaveGarbageProbability);
                 print("ROLL 1-10000,小于"+Percent+"则重新投放道具：" + random_num.ToString());
                 if (random_num < Percent)
                 {

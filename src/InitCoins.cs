@@ -146,16 +146,16 @@ public class InitCoins : MonoBehaviour
         {
             int flag = 0;
             int moneynum = 0;
-            int exp = 0;
-            // The panel opens only when flag is above zero. moneynum and exp fill the reward text.
-            GameDataManager.Init.CheckCoin(out flag, out moneynum, out exp);
+            int limit = 0;
+            // The panel opens only when flag is above zero. moneynum and limit fill the reward text.
+            GameDataManager.Init.CheckCoin(out flag, out moneynum, out limit);
 
             if (flag > 0)
             {
                 dailyQuest.SetActive(true);
                 bg_wellcome_first.SetActive(false);
                 bg_wellcome.SetActive(true);
-                txt_Reward2.text = " <color=yellow>" + moneynum + "</color> Coins,<color=yellow>" + exp + "</color> Limited";
+                txt_Reward2.text = " <color=yellow>" + moneynum + "</color> Coins,<color=yellow>" + limit + "</color> Limited";
                 txt_Reward2.gameObject.SetActive(true);
 
             }

@@ -42,10 +42,10 @@ public class MainOption : MonoBehaviour
         }
 	}
 
-    public void OnClick(int num)
+    public void OnClick(int index)
     {
         // The indices are: 0 sound off, 1 vibration off, 2 close, 3 sound on, 4 vibration on.
-        switch (num)
+        switch (index)
         {
             case 0:
                 GameDataManager.gameData.isSound = false;

@@ -235,8 +235,8 @@ public class MiniGame : MonoBehaviour {
 			if(Exit.activeSelf){
 				OnClick(1);
 			}else if(Shop.activeSelf){
-				Shop x = Shop.GetComponent<Shop>();
-				x.OnClick(100);
+				Shop shop = Shop.GetComponent<Shop>();
+				shop.OnClick(100);
 			}else{
 				if(ADController.Init.IsFullActive){
 					return;

@@ -610,7 +610,7 @@ public class RefreshCoin : MonoBehaviour
             GameDataManager.Init.CheckAchieve(13);
             GameDataManager.Init.CheckAchieve(14);
             this.LevelupTimer = 3f;
-            iTween.MoveTo(this.LevelupImage, new Vector3((float)(Screen.width / 2), (float)Screen.height / 1.5f, 0f), 2f);
+            iTween.MoveTo(this.LevelupImage, new Vector3(Screen.width / 2, Screen.height / 1.5f, 0f), 2f);
             this.isLevelup = true;
             // This uses integer division on the level. Level 25 gives 25/2+10 = 22 s, and from
             // level 60 upward the value reaches the 40 s cap.
@@ -652,7 +652,7 @@ public class RefreshCoin : MonoBehaviour
 				     },
 				     {
 					    "position",
-					    new Vector3((float)(Screen.width / 2), (float)Screen.height / 1.6f, 0f)
+					    new Vector3(Screen.width / 2, Screen.height / 1.6f, 0f)
 				     },
 				     {
 					    "oncomplete",
@@ -754,8 +754,8 @@ public class RefreshCoin : MonoBehaviour
         {
             // Wall_Time_Normal does not advance while the freeze buff is active, so frozen time
             // does not count toward the wall's stay. The material swap shows which state applies.
-            bool isMagnetic = BuffManager.Current.IsFreeze();
-            if (!isMagnetic)
+            bool isFreeze = BuffManager.Current.IsFreeze();
+            if (!isFreeze)
             {
                 GameDataManager.gameData.Wall_Time_Normal += Time.deltaTime;
             }
@@ -773,9 +773,9 @@ public class RefreshCoin : MonoBehaviour
                         _go.transform.position = new Vector3(_go.transform.position.x, 2f, _go.transform.position.z);
                     }
 
-                    if (isMagnetic && this.WallsMR[i].material != this.Wall_2)
+                    if (isFreeze && this.WallsMR[i].material != this.Wall_2)
                         this.WallsMR[i].material = this.Wall_2;
-                    else if (!isMagnetic && this.WallsMR[i].material != this.Wall_1)
+                    else if (!isFreeze && this.WallsMR[i].material != this.Wall_1)
                         this.WallsMR[i].material = this.Wall_1;
                 }
             }
@@ -821,8 +821,8 @@ public class RefreshCoin : MonoBehaviour
         if (GameDataManager.Init.AchieveIndex != -1)
         {
             GameDataManager.Init.AchieveCount = 0;
-            int finshedIndex = GameDataManager.gameData.PlayerAchieve.IsAchieved.Length;
-            for (int i = 0; i < finshedIndex; i++)
+            int count = GameDataManager.gameData.PlayerAchieve.IsAchieved.Length;
+            for (int i = 0; i < count; i++)
             {
                 if (GameDataManager.gameData.PlayerAchieve.IsAchieved[i] && !GameDataManager.gameData.PlayerAchieve.IsGetReward[i])
                 {
@@ -1098,8 +1098,8 @@ public class RefreshCoin : MonoBehaviour
                 // The same per-10000 scaling is used here. A lost prize is recreated at the top
                 // with probability FaveGarbageProbability.
                 int _rand = UnityEngine.Random.Range(0, 10000);
-                int _num = (int)(10000 * Special.Current.FaveGarbageProbability);
-                if (_rand < _num)
+                int _percent = (int)(10000 * Special.Current.FaveGarbageProbability);
+                if (_rand < _percent)
                 {
                     this.CreatFav(_oName);
                 }
@@ -1177,13 +1177,13 @@ public class RefreshCoin : MonoBehaviour
         GameObject _pre = Resources.Load<GameObject>("Prefabs/" + name);
         // The x position is a random integer from -15 to 14, and the object is spawned at height
         // 50 above the board.
-        GameObject _creat = (GameObject)Instantiate(_pre, new Vector3((float)UnityEngine.Random.Range(-15, 15), 50f, 30f), Quaternion.identity);
+        GameObject _creat = (GameObject)Instantiate(_pre, new Vector3(UnityEngine.Random.Range(-15, 15), 50f, 30f), Quaternion.identity);
         CoinList.Add(_creat);
     }
     private void CreatJgsaw(int Num)
     {
         GameObject _pre = Resources.Load<GameObject>("Prefabs/Jigsaw" + Num);
-        GameObject _creat = (GameObject)Instantiate(_pre, new Vector3((float)UnityEngine.Random.Range(-15, 15), 50f, 30f), Quaternion.identity);
+        GameObject _creat = (GameObject)Instantiate(_pre, new Vector3(UnityEngine.Random.Range(-15, 15), 50f, 30f), Quaternion.identity);
         CoinList.Add(_creat);
     }
     private void RandomFavo()
@@ -1260,10 +1260,10 @@ public class RefreshCoin : MonoBehaviour
         {
             audio.PlayOneShot(this.audio_coinrainac);
         }
-        int num = Special.Current.CoinRain;
-        for (int i = 0; i < num; i++)
+        int count = Special.Current.CoinRain;
+        for (int i = 0; i < count; i++)
         {
-            Vector3 _pos = new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(40, 80), (float)UnityEngine.Random.Range(30, 40));
+            Vector3 _pos = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(40, 80), UnityEngine.Random.Range(30, 40));
             this.SendMessage("AddCoins", _pos);
         }
     }

@@ -89,23 +89,23 @@ public class Slot : MonoBehaviour
 			SmallLight[i] = GameObject.Find("s" + (i + 1));
 		}
 
-		string[] num = new string[] { "up", "middle", "down" };
+		string[] rows = new string[] { "up", "middle", "down" };
 		Col1 = new Image[3];
 		for (int i = 0; i < 3; i++)
 		{
-			temp = GameObject.Find("1" + num[i]);
+			temp = GameObject.Find("1" + rows[i]);
 			Col1[i] = temp.GetComponent<Image>();
 		}
 		Col2 = new Image[3];
 		for (int i = 0; i < 3; i++)
 		{
-			temp = GameObject.Find("2" + num[i]);
+			temp = GameObject.Find("2" + rows[i]);
 			Col2[i] = temp.GetComponent<Image>();
 		}
 		Col3 = new Image[3];
 		for (int i = 0; i < 3; i++)
 		{
-			temp = GameObject.Find("3" + num[i]);
+			temp = GameObject.Find("3" + rows[i]);
 			Col3[i] = temp.GetComponent<Image>();
 		}
 	}
