@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component, Transform,
 // RectTransform, Behaviour, MonoBehaviour, coroutines). Written from Unity's documented behaviour for this
-// project's console host, with the simplifications of design.md; it is not the Unity engine.
+// project's console host, simplified where the game doesn't depend on it; it is not the Unity engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;

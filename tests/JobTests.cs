@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of jobs.md, each played from the start through the host console.
+/// One test for each job the game offers, each played from the start through the host console.
 /// </summary>
 public class JobTests
 {
