@@ -1572,29 +1572,29 @@ public class EgyptMain : MonoBehaviour
 
     public void OepnQuest()
     {
-        string _name = String.Empty;
+        string _quest = String.Empty;
         switch (GameDataManager.gameData.TaskType)
         {
             case TaskType.coin20:
-                _name = "Get 20 coins";
+                _quest = "Get 20 coins";
                 break;
             case TaskType.exp20:
-                _name = "Get 20 exp";
+                _quest = "Get 20 exp";
                 break;
             case TaskType.wall:
-                _name = "Use the coin wall once";
+                _quest = "Use the coin wall once";
                 break;
             case TaskType.shock:
-                _name = "Use the shake once";
+                _quest = "Use the shake once";
                 break;
             case TaskType.prize:
-                _name = "Get a prize";
+                _quest = "Get a prize";
                 break;
             case TaskType.slot:
-                _name = "Use the slot once";
+                _quest = "Use the slot once";
                 break;
         }
-        QuestText.text = _name;
+        QuestText.text = _quest;
         QuestPause.SetActive(true);
 
         if (PlayRecord.Current.getTodayMossion())

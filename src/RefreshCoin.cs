@@ -744,7 +744,7 @@ public class RefreshCoin : MonoBehaviour
                     // runs once for each object.
                     if (RefreshCoin.CoinList.Remove(_go))
                     {
-                        UnityEngine.Object.Destroy(_go);
+                        Destroy(_go);
                     }
                 }
             }
@@ -919,10 +919,10 @@ public class RefreshCoin : MonoBehaviour
             }
             else if (achieveScript && achieveScript.gameObject.activeSelf)
             {
-                AchieveScript _tmp = achieveScript.GetComponent<AchieveScript>();
-                if (_tmp != null)
+                AchieveScript _achieve = achieveScript.GetComponent<AchieveScript>();
+                if (_achieve != null)
                 {
-                    _tmp.OnClick(0);
+                    _achieve.OnClick(0);
                 }
                 achieveScript = null;
             }
@@ -1113,10 +1113,10 @@ public class RefreshCoin : MonoBehaviour
         int _index = 0;
         // The search is capped at 10 attempts so a board with few plain coins cannot loop long.
         int _withCount = CoinList.Count > 10 ? 10 : CoinList.Count;
-        int tmp = 0;
+        int tries = 0;
         do
         {
-            tmp++;
+            tries++;
             // With integer arguments, Random.Range excludes the upper bound, so the picks run from
             // 0 to Count-1. The loop tries up to min(Count, 10) times to hit a plain coin and
             // otherwise keeps the last pick.
@@ -1125,7 +1125,7 @@ public class RefreshCoin : MonoBehaviour
             {
                 break;
             }
-        } while (tmp < _withCount);
+        } while (tries < _withCount);
         Vector3 _change = CoinList[_index].transform.localPosition;
         GameObject _go = CoinList[_index].gameObject;
         CoinList.RemoveAt(_index);
@@ -1141,10 +1141,10 @@ public class RefreshCoin : MonoBehaviour
         }
         int _index = 0;
         int _withCount = CoinList.Count > 10 ? 10 : CoinList.Count;
-        int tmp = 0;
+        int tries = 0;
         do
         {
-            tmp++;
+            tries++;
             // The same bounded search as in ChangeSilver is used here: up to 10 random picks
             // looking for a plain coin.
             _index = UnityEngine.Random.Range(0, CoinList.Count);
@@ -1152,7 +1152,7 @@ public class RefreshCoin : MonoBehaviour
             {
                 break;
             }
-        } while (tmp < _withCount);
+        } while (tries < _withCount);
 
         Vector3 _change = CoinList[_index].transform.localPosition;
         GameObject _go = CoinList[_index].gameObject;
@@ -1271,12 +1271,12 @@ public class RefreshCoin : MonoBehaviour
     {
         // At most two coins are converted. If fewer than two coins exist, only that many are
         // converted.
-        int tmp = 2;
+        int count = 2;
         if (CoinList.Count < 2)
         {
-            tmp = CoinList.Count;
+            count = CoinList.Count;
         }
-        for (int i = 0; i < tmp; i++)
+        for (int i = 0; i < count; i++)
         {
             if (UnityEngine.Random.Range(0, 2) % 2 == 0)
             {
@@ -1465,10 +1465,10 @@ public class RefreshCoin : MonoBehaviour
                     }
                     else if (GameDataManager.gameData.PlayerLevel >= 10 && GameDataManager.gameData.InsertCounter % Config.Jigsaw_Frequency == Config.Jigsaw_Offset && DateTime.Now - GameDataManager.gameData.LastJigsaw > TimeSpan.FromHours(12))
                     {
-                        int _tmp = Special.Current.GetJigsaw();
-                        if (_tmp != -1)
+                        int _jigsaw = Special.Current.GetJigsaw();
+                        if (_jigsaw != -1)
                         {
-                            this.CreatJgsaw(_tmp + 1);
+                            this.CreatJgsaw(_jigsaw + 1);
                         }
                     }
                     this.SendMessage("AddCoins", _pos);
@@ -1694,13 +1694,13 @@ public class RefreshCoin : MonoBehaviour
     }
     private void CheckRate()
     {
-        int _tmp = PlayRecord.CollectCoin;
+        int _count = PlayRecord.CollectCoin;
         // Counts above 5 are capped so the switch and the t_Rate lookup both stay in range.
-        if (_tmp > 5)
+        if (_count > 5)
         {
-            _tmp = 5;
+            _count = 5;
         }
-        switch (_tmp)
+        switch (_count)
         {
             case 3:
                 this.ChangeSilver();
@@ -1722,41 +1722,41 @@ public class RefreshCoin : MonoBehaviour
 
         this.RateImage.gameObject.SetActive(true);
         this.CheckRateWait = false;
-        // _tmp is between 1 and 5 here, so t_Rate needs at least five sprites. A CollectCoin of 1
+        // _count is between 1 and 5 here, so t_Rate needs at least five sprites. A CollectCoin of 1
         // uses t_Rate[0], and any count of 5 or more uses t_Rate[4].
-        this.RateImage.sprite = t_Rate[_tmp - 1];
+        this.RateImage.sprite = t_Rate[_count - 1];
         this.RateImage.SetNativeSize();
         this.RateImage.rectTransform.transform.localPosition = new Vector3(122.9f, -437f, 0f);
     }
     public void OepnQuest()
     {
-        string _tmp = string.Empty;
+        string _quest = string.Empty;
         switch (GameDataManager.gameData.TaskType)
         {
             case TaskType.coin20:
-                _tmp = "Get 20 coins";
+                _quest = "Get 20 coins";
                 break;
             case TaskType.exp20:
-                _tmp = "Get 20 exp";
+                _quest = "Get 20 exp";
                 break;
             case TaskType.wall:
-                _tmp = "Use the coin wall once";
+                _quest = "Use the coin wall once";
                 break;
             case TaskType.shock:
-                _tmp = "Use the shake once";
+                _quest = "Use the shake once";
                 break;
             case TaskType.prize:
-                _tmp = "Get a prize";
+                _quest = "Get a prize";
                 break;
             case TaskType.slot:
-                _tmp = "Use the slot once";
+                _quest = "Use the slot once";
                 break;
             default:
                 break;
         }
 
 
-        this.QuestText.text = _tmp;
+        this.QuestText.text = _quest;
         this.QuestPause.SetActive(true);
         // The game stays paused until the quest window is closed through case 14.
         Time.timeScale = 0f;
