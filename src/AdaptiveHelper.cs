@@ -28,11 +28,11 @@ public class AdaptiveHelper : MonoBehaviour
             Config.ScreenHeightS = Screen.height;
             // At exactly 0.6 elements stay as authored. Above it only x is widened, and below it
             // only y is reduced.
-            if (Config.CurrentAspect == 0.6f)
+            if (Config.CurrentAspect == Config.NormalAspect)
             {
                 Config.SizeType = SizeType.None;
             }
-            else if (Config.CurrentAspect > 0.6f)
+            else if (Config.CurrentAspect > Config.NormalAspect)
             {
                 Config.SizeType = SizeType.CalcWidth;
             }

@@ -49,9 +49,9 @@ public class Config
     /// 当前分辨率
     /// </summary>
     public static int ScreenWidthS = ScreenWidth;
-    public static float ScreenWidthR = 480;
+    public static float ScreenWidthR = ScreenWidth;
     public static int ScreenHeightS = ScreenHeight;
-    public static float ScreenHeightR = 800;
+    public static float ScreenHeightR = ScreenHeight;
     /// <summary>
     /// 屏幕中心坐标
     /// </summary>

@@ -358,26 +358,26 @@ public class EgyptMain : MonoBehaviour
         {
             if (IsTo)
             {
-                if (Tap.transform.position.y <= 674 * Screen.height / 800)
+                if (Tap.transform.position.y <= 674 * Screen.height / Config.ScreenHeight)
                 {
                     Tap.transform.Translate(new Vector3(0, 80 * Time.deltaTime, 0));
                 }
                 else
                 {
-                    Tap.transform.position = new Vector3(Tap.transform.position.x, 674 * Screen.height / 800, Tap.transform.position.z);
+                    Tap.transform.position = new Vector3(Tap.transform.position.x, 674 * Screen.height / Config.ScreenHeight, Tap.transform.position.z);
                     IsBack = true;
                     IsTo = false;
                 }
             }
             if (IsBack)
             {
-                if (Tap.transform.position.y >= 614 * Screen.height / 800)
+                if (Tap.transform.position.y >= 614 * Screen.height / Config.ScreenHeight)
                 {
                     Tap.transform.Translate(new Vector3(0, -80 * Time.deltaTime, 0));
                 }
                 else
                 {
-                    Tap.transform.position = new Vector3(Tap.transform.position.x, 614 * Screen.height / 800, Tap.transform.position.z);
+                    Tap.transform.position = new Vector3(Tap.transform.position.x, 614 * Screen.height / Config.ScreenHeight, Tap.transform.position.z);
                     IsBack = false;
                     IsTo = true;
                 }

@@ -480,26 +480,26 @@ public class RefreshCoin : MonoBehaviour
             {
                 // The hint bobs between 614/800 and 674/800 of the screen height at 80 units per
                 // second. The integer maths gives 1348 and 1228 on a 1600-pixel-high screen.
-                if (this.Tap.transform.position.y <= 674 * Screen.height / 800)
+                if (this.Tap.transform.position.y <= 674 * Screen.height / Config.ScreenHeight)
                 {
                     this.Tap.transform.Translate(new Vector3(0f, 80f * Time.deltaTime, 0f));
                 }
                 else
                 {
-                    this.Tap.transform.position = new Vector3(this.Tap.transform.position.x, 674 * Screen.height / 800, this.Tap.transform.position.z);
+                    this.Tap.transform.position = new Vector3(this.Tap.transform.position.x, 674 * Screen.height / Config.ScreenHeight, this.Tap.transform.position.z);
                     this.IsBack = true;
                     this.IsTo = false;
                 }
             }
             if (this.IsBack)
             {
-                if (this.Tap.transform.position.y >= 614 * Screen.height / 800)
+                if (this.Tap.transform.position.y >= 614 * Screen.height / Config.ScreenHeight)
                 {
                     this.Tap.transform.Translate(new Vector3(0f, -80f * Time.deltaTime, 0f));
                 }
                 else
                 {
-                    this.Tap.transform.position = new Vector3(this.Tap.transform.position.x, 614 * Screen.height / 800, this.Tap.transform.position.z);
+                    this.Tap.transform.position = new Vector3(this.Tap.transform.position.x, 614 * Screen.height / Config.ScreenHeight, this.Tap.transform.position.z);
                     this.IsBack = false;
                     this.IsTo = true;
                 }
